@@ -1,0 +1,303 @@
+// Stand-in of the device's native bridge (the Android plug-in: store, game services, ads,
+// cross-promotion, cloud app state). It records what the game sends it in public lists a test can
+// read, and answers as a plain device would: not Amazon, the store sends no purchase, restore or
+// price, ads load nothing, sign-in succeeds and is reported on a later frame through the
+// EventHandler given to Core.Initialize. Calls marked "test's call" are what a test uses to play
+// the device's part; the game never calls them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public static class AndroidPlugin
+{
+	// The native side's callbacks; the game gives a subclass of it to Core.Initialize.
+	public class EventHandler
+	{
+		public EventHandler()
+		{
+		}
+		public virtual void onSignInSucceeded() {}
+		public virtual void onSignInFailed() {}
+		public virtual void onSignInCanceled() {}
+		public virtual void onAchievementsLoaded(Dictionary<string, int> steps) {}
+		public virtual void onVideoLoaded(int index) {}
+		public virtual void onVideoEnded(int index, ShowResult result) {}
+	}
+
+	// Runs the device's answers on a later frame than the call that asked for them.
+	class Answers : MonoBehaviour
+	{
+		void Update()
+		{
+			int n = queue.Count;
+			for (int i = 0; i < n && queue.Count > 0; i++)
+			{
+				var a = queue[0];
+				if (a.frame >= Time.frameCount)
+					break;
+				queue.RemoveAt(0);
+				a.call();
+			}
+		}
+	}
+
+	static readonly List<(int frame, Action call)> queue = new List<(int frame, Action call)>();
+	static Answers answers;
+
+	static void Later(Action call)
+	{
+		if (answers == null)
+		{
+			var go = new GameObject("AndroidPlugin");
+			go.hideFlags = HideFlags.HideAndDontSave;
+			UnityEngine.Object.DontDestroyOnLoad(go);
+			answers = go.AddComponent<Answers>();
+		}
+		queue.Add((Time.frameCount, call));
+	}
+
+	// Clears everything recorded and every pending answer.
+	public static void Reset()
+	{
+		queue.Clear();
+		Core.Reset();
+		Inapp.Reset();
+		GameServices.Reset();
+		Adskit.Reset();
+		Mmusia.Reset();
+	}
+
+	public static class Core
+	{
+		public static EventHandler handler;
+		static bool amazon;
+		static bool facebookApp;
+		public static readonly List<(string msg, string subject, string title, string url)> shares = new List<(string, string, string, string)>();
+		public static readonly List<string> browserUrls = new List<string>();
+
+		// Test's call: plays an Amazon device.
+		public static void SetAmazon(bool isAmazon) { amazon = isAmazon; }
+		// Test's call: plays a device with the Facebook app installed.
+		public static void SetFacebookApp(bool installed) { facebookApp = installed; }
+
+		public static void Initialize(EventHandler eventHandler) { handler = eventHandler; }
+		public static bool IsAmazon() { return amazon; }
+		public static bool HasFacebookApp() { return facebookApp; }
+
+		// The screen's density relative to the given context density (160 dpi is Android's 1x).
+		public static float dpi(float context) { return Screen.dpi / context; }
+
+		public static void share(string msg, string subject, string title, string url)
+		{
+			shares.Add((msg, subject, title, url));
+		}
+
+		public static void showBrowser(string url) { browserUrls.Add(url); }
+
+		// The country of the machine's locale; "" when the locale names none (as Android's Locale).
+		public static string getCountry()
+		{
+			string r = System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName;
+			return r == "IV" ? "" : r;
+		}
+
+		internal static void Reset()
+		{
+			handler = null;
+			amazon = false;
+			facebookApp = false;
+			shares.Clear();
+			browserUrls.Clear();
+		}
+	}
+
+	public static class Inapp
+	{
+		public static readonly List<string> products = new List<string>();
+		public static int productDetailsRequests;
+		public static readonly List<(string productId, string developerPayload)> purchases = new List<(string, string)>();
+		public static int purchaseDetailsRequests;
+
+		public static void addProduct(string productId) { products.Add(productId); }
+		// The store answers nothing: no price comes back.
+		public static void loadProductDetails() { productDetailsRequests++; }
+		// The store answers unpaid: no transaction comes back.
+		public static void purchaseItem(string productId, string developerPayload) { purchases.Add((productId, developerPayload)); }
+		// Restoring finds nothing bought.
+		public static void loadPurchaseDetails() { purchaseDetailsRequests++; }
+
+		internal static void Reset()
+		{
+			products.Clear();
+			productDetailsRequests = 0;
+			purchases.Clear();
+			purchaseDetailsRequests = 0;
+		}
+	}
+
+	public static class GameServices
+	{
+		static bool signedIn;
+		public static int signInRequests;
+
+		public static bool isSignedIn() { return signedIn; }
+
+		public static void signIn()
+		{
+			signInRequests++;
+			Later(() => {
+				signedIn = true;
+				if (Core.handler != null)
+					Core.handler.onSignInSucceeded();
+			});
+		}
+
+		public static void signOut() { signedIn = false; }
+
+		public static class Achievements
+		{
+			public static readonly List<string> unlocked = new List<string>();
+			public static readonly Dictionary<string, int> steps = new Dictionary<string, int>();
+			public static int shown;
+
+			public static void unlock(string id) { unlocked.Add(id); }
+
+			public static void increment(string id, int steps)
+			{
+				int v;
+				Achievements.steps.TryGetValue(id, out v);
+				Achievements.steps[id] = v + steps;
+			}
+
+			public static void show() { shown++; }
+
+			// Reports the steps recorded so far on a later frame.
+			public static void load()
+			{
+				Later(() => {
+					if (Core.handler != null)
+						Core.handler.onAchievementsLoaded(new Dictionary<string, int>(steps));
+				});
+			}
+		}
+
+		public static class Leaderboards
+		{
+			public static readonly List<(string id, int score)> scores = new List<(string, int)>();
+			public static readonly List<string> shown = new List<string>();
+			public static int shownAll;
+
+			public static void submitScore(string id, int score) { scores.Add((id, score)); }
+			public static void show(string id) { shown.Add(id); }
+			public static void showAll() { shownAll++; }
+		}
+
+		public static class Events
+		{
+			public static readonly List<(string id, int amount)> sent = new List<(string, int)>();
+
+			public static void increment(string eventId, int amount) { sent.Add((eventId, amount)); }
+		}
+
+		public static class Quests
+		{
+			public enum Select { SELECT_ALL_QUESTS }
+
+			public static readonly List<Select> shown = new List<Select>();
+
+			public static void show(Select select) { shown.Add(select); }
+		}
+
+		public static class AppState
+		{
+			public static readonly Dictionary<int, byte[]> data = new Dictionary<int, byte[]>();
+
+			public static void updateImmediate(int key, byte[] data) { AppState.data[key] = data; }
+		}
+
+		internal static void Reset()
+		{
+			signedIn = false;
+			signInRequests = 0;
+			Achievements.unlocked.Clear();
+			Achievements.steps.Clear();
+			Achievements.shown = 0;
+			Leaderboards.scores.Clear();
+			Leaderboards.shown.Clear();
+			Leaderboards.shownAll = 0;
+			Events.sent.Clear();
+			Quests.shown.Clear();
+			AppState.data.Clear();
+		}
+	}
+
+	public static class Adskit
+	{
+		public enum AdProvider { AD_PROVIDER_UNITY_ADS, AD_PROVIDER_ADINCUBE }
+		public enum AdVideoProvider { AD_VIDEO_PROVIDER_FACEBOOK, AD_VIDEO_PROVIDER_MEDIATION }
+
+		public static bool UseHeader;
+
+		public static readonly List<string> interstitials = new List<string>();
+		public static readonly List<int> interstitialPreloads = new List<int>();
+		public static readonly List<int> interstitialShows = new List<int>();
+
+		public static readonly List<(string appId, string zoneId)> videoSetups = new List<(string, string)>();
+		public static readonly List<(AdVideoProvider provider, string id)> videos = new List<(AdVideoProvider, string)>();
+		public static readonly List<int> videoPreloads = new List<int>();
+		public static readonly List<int> videoShows = new List<int>();
+
+		public static readonly List<(string id, AdProvider provider, PluginProps.AdUserType type, PluginProps.AdUserPos position)> banners = new List<(string, AdProvider, PluginProps.AdUserType, PluginProps.AdUserPos)>();
+		public static readonly Dictionary<int, string[]> keywords = new Dictionary<int, string[]>();
+		// Banner indexes currently shown.
+		public static readonly HashSet<int> bannersShown = new HashSet<int>();
+
+		public static void addInterstitialAd(string id) { interstitials.Add(id); }
+		// Loads nothing: no interstitial becomes ready.
+		public static void preloadInterstitialAd(int slot) { interstitialPreloads.Add(slot); }
+		public static void showInterstitialAd(int slot) { interstitialShows.Add(slot); }
+
+		public static void setupVideo(string appId, string zoneId) { videoSetups.Add((appId, zoneId)); }
+		public static void addVideo(AdVideoProvider provider, string id) { videos.Add((provider, id)); }
+		// Loads nothing: onVideoLoaded is not sent.
+		public static void preloadVideo(int index) { videoPreloads.Add(index); }
+		public static void showVideo(int index) { videoShows.Add(index); }
+
+		public static void addAdView(string id, AdProvider provider, PluginProps.AdUserType type, PluginProps.AdUserPos position)
+		{
+			banners.Add((id, provider, type, position));
+		}
+		public static void setKeywords(int index, string[] words) { keywords[index] = words; }
+		public static void showAds(int index) { bannersShown.Add(index); }
+		public static void hideAds(int index) { bannersShown.Remove(index); }
+
+		internal static void Reset()
+		{
+			UseHeader = false;
+			interstitials.Clear();
+			interstitialPreloads.Clear();
+			interstitialShows.Clear();
+			videoSetups.Clear();
+			videos.Clear();
+			videoPreloads.Clear();
+			videoShows.Clear();
+			banners.Clear();
+			keywords.Clear();
+			bannersShown.Clear();
+		}
+	}
+
+	// Cross-promotion pages.
+	public static class Mmusia
+	{
+		public static readonly List<string> opened = new List<string>();
+
+		public static void showMoreGames() { opened.Add("moreGames"); }
+		public static void showOtherGames() { opened.Add("otherGames"); }
+		public static void showNews() { opened.Add("news"); }
+		public static void showAsk4Rate() { opened.Add("ask4Rate"); }
+
+		internal static void Reset() { opened.Clear(); }
+	}
+}

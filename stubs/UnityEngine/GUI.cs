@@ -1,0 +1,27 @@
+// Stand-in of the Unity engine (UnityEngine): immediate-mode GUI (IMGUI). Nothing is drawn; the texts of
+// labels, boxes and buttons drawn in a frame's OnGUI are recorded in EngineHost.GuiLabels.
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		public static Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
+		public static int depth { get; set; }
+		public static GUISkin skin { get; set; }
+		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+
+		internal static void ResetStatics()
+		{
+			color = new Color(1f, 1f, 1f, 1f); depth = 0; skin = null; matrix = Matrix4x4.identity;
+			EngineHost.GuiLabels.Clear();
+		}
+
+		internal static void BeginFrame() { EngineHost.GuiLabels.Clear(); }
+
+		public static void Label(Rect position, string text) { EngineHost.GuiLabels.Add(text); }
+		public static void Box(Rect position, string text) { EngineHost.GuiLabels.Add(text); }
+		public static bool Button(Rect position, string text) { EngineHost.GuiLabels.Add(text); return false; } // no IMGUI clicks here
+		public static void DrawTexture(Rect position, Texture image) { }
+	}
+
+	public sealed class GUISkin : ScriptableObject { }
+}
