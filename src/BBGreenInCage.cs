@@ -25,8 +25,8 @@ public class BBGreenInCage : MonoBehaviour
 		if (isDead || GameManager.Instance == null)
 			return;
 		isDead = true;
-		GameManager.Instance.BBCageKilled(GetInstanceID());
 		// Hidden, not destroyed: the cage's CageExplosion still looks its child up on a win.
 		gameObject.SetActive(false);
+		GameManager.Instance.BBCageKilled(GetInstanceID());
 	}
 }

@@ -43,9 +43,9 @@ public class BBMonster : MonoBehaviour
 		if (isDead || GameManager.Instance == null)
 			return;
 		isDead = true;
+		Destroy(gameObject);
 		// Counted before the report, since the end-of-game check reads it.
 		GameManager.Instance.NbMonsterKilled += 1;
 		GameManager.Instance.BBMonsterKilled(GetInstanceID());
-		Destroy(gameObject);
 	}
 }

@@ -21,6 +21,7 @@ public class GEAnim : MonoBehaviour
 		public bool Enable;
 		public float Delay;
 		public float Time = 0.5f;
+		[System.NonSerialized]
 		float began = -1f;
 
 		public bool Animating

@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine): blank animation. Legacy Animation plays named clip states on the
 // scaled clock (a crossfade switches at once); a state plays for its clip's length unless it loops. Animator
 // keeps only its enabled state.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -53,7 +54,17 @@ namespace UnityEngine
 
 	public sealed class Animation : Behaviour
 	{
-		readonly List<AnimationState> states = new List<AnimationState>();
+		readonly List<AnimationClip> clips = new List<AnimationClip>();
+		readonly List<string> names = new List<string>();
+		[NonSerialized] List<AnimationState> st; // per instance, built from the clips (a clone gets its own)
+		List<AnimationState> states
+		{
+			get
+			{
+				if (st == null) { st = new List<AnimationState>(); for (int i = 0; i < clips.Count; i++) st.Add(new AnimationState { owner = this, name = names[i], clip = clips[i] }); }
+				return st;
+			}
+		}
 		public AnimationClip clip { get; set; } // the default clip
 		public WrapMode wrapMode { get; set; }
 
@@ -64,7 +75,8 @@ namespace UnityEngine
 		{
 			if (clip == null) return;
 			AnimationState s = this[newName];
-			if (s == null) states.Add(s = new AnimationState { owner = this, name = newName });
+			if (s == null) { states.Add(s = new AnimationState { owner = this, name = newName }); names.Add(newName); clips.Add(clip); }
+			else clips[names.IndexOf(newName)] = clip;
 			s.clip = clip;
 			if (this.clip == null) this.clip = clip;
 		}

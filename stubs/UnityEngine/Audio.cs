@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine (UnityEngine): silent audio. A clip has a length; a source plays it on the
 // engine's unscaled clock (audio ignores Time.timeScale), so isPlaying and time follow the clip's length.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,9 +27,9 @@ namespace UnityEngine
 		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 
-		bool playing, paused;
-		float start, pausedAt, stopped; // start: clock value at time 0 of the clip
-		readonly List<float> shots = new List<float>(); // end times of one-shots
+		[NonSerialized] bool playing, paused;
+		[NonSerialized] float start, pausedAt, stopped; // start: clock value at time 0 of the clip
+		[NonSerialized] readonly List<float> shots = new List<float>(); // end times of one-shots
 		static float Now { get { return Time.realtimeSinceStartup; } }
 
 		float Elapsed { get { return ((paused ? pausedAt : Now) - start) * Mathf.Abs(pitch); } }

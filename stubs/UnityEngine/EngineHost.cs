@@ -33,7 +33,9 @@ namespace UnityEngine
 			QuitRequested = false;
 		}
 
-		// Build index = order of registration.
+		// Build index = order of registration. The builder runs at the load, as Unity reads a scene file: objects it creates
+		// (and components it adds, fields it sets) get Awake/OnEnable when the builder returns (active ones only;
+		// inactive ones when first activated); their Start comes in the next frame.
 		public static void RegisterScene(string name, Action build)
 		{
 			SceneManager.s_Names.Add(name);

@@ -30,8 +30,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 		public bool CompareTag(string tag) => this.tag == tag;
-		public Scene scene => new Scene(m_Scene);
-		public bool isStatic { get; set; }
 
 		public bool activeSelf => m_ActiveSelf;
 		public bool activeInHierarchy => !m_Destroyed && m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy);
@@ -82,15 +80,13 @@ namespace UnityEngine
 			if (activeInHierarchy && Runtime.s_Suspend == 0) Runtime.Awaken(c);
 			return c;
 		}
-		public Component AddComponent(string className) => AddComponent(Runtime.FindType(className));
 
 		internal static bool Is(Component c, Type t) => !c.m_Destroyed && t.IsInstanceOfType(c);
 
 		public T GetComponent<T>() { foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) return t; return default(T); }
 		public Component GetComponent(Type type) { foreach (Component c in m_Components) if (Is(c, type)) return c; return null; }
 		public Component GetComponent(string type) { Type t = Runtime.FindType(type); return t == null ? null : GetComponent(t); }
-		public T[] GetComponents<T>() { List<T> l = new List<T>(); GetComponents(l); return l.ToArray(); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) results.Add(t); }
+		public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) l.Add(t); return l.ToArray(); }
 		public Component[] GetComponents(Type type) { List<Component> l = new List<Component>(); foreach (Component c in m_Components) if (Is(c, type)) l.Add(c); return l.ToArray(); }
 
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
@@ -104,7 +100,6 @@ namespace UnityEngine
 			Walk(this, includeInactive, go => { foreach (Component c in go.m_Components) if (!c.m_Destroyed && c is T t) l.Add(t); });
 			return l.ToArray();
 		}
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			List<Component> l = new List<Component>();
@@ -118,7 +113,6 @@ namespace UnityEngine
 			foreach (Transform c in go.m_Transform.m_Children.ToArray()) Walk(c.gameObject, includeInactive, f);
 		}
 		public T GetComponentInParent<T>() { T[] a = GetComponentsInParent<T>(false); return a.Length > 0 ? a[0] : default(T); }
-		public Component GetComponentInParent(Type type) { foreach (Component c in GetComponentsInParent<Component>(false)) if (type.IsInstanceOfType(c)) return c; return null; }
 		public T[] GetComponentsInParent<T>(bool includeInactive = false)
 		{
 			List<T> l = new List<T>();

@@ -10,17 +10,12 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 one => new Vector2(1, 1);
-		public static Vector2 up => new Vector2(0, 1);
-		public static Vector2 right => new Vector2(1, 0);
-		public float this[int i] { get => i == 0 ? x : i == 1 ? y : throw new IndexOutOfRangeException(); set { if (i == 0) x = value; else if (i == 1) y = value; else throw new IndexOutOfRangeException(); } }
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public void Normalize() { this = normalized; }
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
@@ -45,12 +40,8 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
-		public static Vector3 left => new Vector3(-1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 back => new Vector3(0, 0, -1);
-		public float this[int i] { get => i == 0 ? x : i == 1 ? y : i == 2 ? z : throw new IndexOutOfRangeException(); set { if (i == 0) x = value; else if (i == 1) y = value; else if (i == 2) z = value; else throw new IndexOutOfRangeException(); } }
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -60,7 +51,6 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 		public static Vector3 MoveTowards(Vector3 cur, Vector3 target, float maxDelta)
 		{
 			Vector3 d = target - cur; float m = d.magnitude;
@@ -92,8 +82,6 @@ namespace UnityEngine
 			Vector3 dir = na * (float)Math.Cos(theta) + rel * (float)Math.Sin(theta);
 			return dir * (ma + (mb - ma) * t);
 		}
-		public static Vector3 Project(Vector3 v, Vector3 n) { float s = Dot(n, n); return s < 1e-15f ? zero : n * (Dot(v, n) / s); }
-		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 n) => v - Project(v, n);
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -108,24 +96,6 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Vector3 v && Equals(v);
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-	}
-
-	public struct Vector4 : IEquatable<Vector4>
-	{
-		public float x, y, z, w;
-		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Vector4 zero => new Vector4(0, 0, 0, 0);
-		public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
-		public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-		public static Vector4 operator *(Vector4 a, float d) => new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
-		public static bool operator ==(Vector4 a, Vector4 b) { Vector4 d = a - b; return d.x * d.x + d.y * d.y + d.z * d.z + d.w * d.w < 1e-10f; }
-		public static bool operator !=(Vector4 a, Vector4 b) => !(a == b);
-		public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0);
-		public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
-		public bool Equals(Vector4 o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
-		public override bool Equals(object o) => o is Vector4 v && Equals(v);
-		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 
 	public struct Quaternion : IEquatable<Quaternion>
@@ -280,16 +250,6 @@ namespace UnityEngine
 			float wa = (float)Math.Sin((1f - t) * th) / s, wb = (float)Math.Sin(t * th) / s;
 			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
 		}
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Math.Min(Math.Abs(Dot(a.normalized, b.normalized)), 1f);
-			return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float ang = Angle(from, to);
-			return ang == 0f ? to : Slerp(from, to, Math.Min(1f, maxDegrees / ang));
-		}
 		public bool Equals(Quaternion o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
 		public override bool Equals(object o) => o is Quaternion q && Equals(q);
 		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
@@ -300,32 +260,12 @@ namespace UnityEngine
 	{
 		public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
 		public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
-		public static Matrix4x4 zero => new Matrix4x4();
-		public float this[int row, int col]
+		float[] Rows() => new[] { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 };
+		static Matrix4x4 FromRows(float[] a) => new Matrix4x4
 		{
-			get
-			{
-				switch (row * 4 + col)
-				{
-					case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
-					case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
-					case 8: return m20; case 9: return m21; case 10: return m22; case 11: return m23;
-					case 12: return m30; case 13: return m31; case 14: return m32; case 15: return m33;
-					default: throw new IndexOutOfRangeException();
-				}
-			}
-			set
-			{
-				switch (row * 4 + col)
-				{
-					case 0: m00 = value; break; case 1: m01 = value; break; case 2: m02 = value; break; case 3: m03 = value; break;
-					case 4: m10 = value; break; case 5: m11 = value; break; case 6: m12 = value; break; case 7: m13 = value; break;
-					case 8: m20 = value; break; case 9: m21 = value; break; case 10: m22 = value; break; case 11: m23 = value; break;
-					case 12: m30 = value; break; case 13: m31 = value; break; case 14: m32 = value; break; case 15: m33 = value; break;
-					default: throw new IndexOutOfRangeException();
-				}
-			}
-		}
+			m00 = a[0], m01 = a[1], m02 = a[2], m03 = a[3], m10 = a[4], m11 = a[5], m12 = a[6], m13 = a[7],
+			m20 = a[8], m21 = a[9], m22 = a[10], m23 = a[11], m30 = a[12], m31 = a[13], m32 = a[14], m33 = a[15]
+		};
 		public static Matrix4x4 TRS(Vector3 t, Quaternion q, Vector3 s)
 		{
 			Vector3 c0 = q * new Vector3(s.x, 0, 0), c1 = q * new Vector3(0, s.y, 0), c2 = q * new Vector3(0, 0, s.z);
@@ -339,55 +279,48 @@ namespace UnityEngine
 		}
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
-			Matrix4x4 r = new Matrix4x4();
+			float[] x = a.Rows(), y = b.Rows(), r = new float[16];
 			for (int i = 0; i < 4; i++)
 				for (int j = 0; j < 4; j++)
-				{
-					float s = 0f;
-					for (int k = 0; k < 4; k++) s += a[i, k] * b[k, j];
-					r[i, j] = s;
-				}
-			return r;
+					for (int k = 0; k < 4; k++) r[i * 4 + j] += x[i * 4 + k] * y[k * 4 + j];
+			return FromRows(r);
 		}
 		public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
 			m00 * p.x + m01 * p.y + m02 * p.z + m03,
 			m10 * p.x + m11 * p.y + m12 * p.z + m13,
 			m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			Vector3 r = MultiplyPoint3x4(p);
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			return w != 0f && w != 1f ? r / w : r;
-		}
 		public Vector3 MultiplyVector(Vector3 v) => new Vector3(
 			m00 * v.x + m01 * v.y + m02 * v.z,
 			m10 * v.x + m11 * v.y + m12 * v.z,
 			m20 * v.x + m21 * v.y + m22 * v.z);
+		// Gauss-Jordan elimination; a singular matrix gives all zeros.
 		public Matrix4x4 inverse
 		{
 			get
 			{
-				// Gauss-Jordan elimination.
-				float[,] a = new float[4, 8];
-				for (int i = 0; i < 4; i++) { for (int j = 0; j < 4; j++) a[i, j] = this[i, j]; a[i, i + 4] = 1f; }
+				float[] m = Rows(), r = identity.Rows();
 				for (int c = 0; c < 4; c++)
 				{
 					int p = c;
-					for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[p, c])) p = r;
-					if (Math.Abs(a[p, c]) < 1e-12f) return zero;
-					for (int j = 0; j < 8; j++) { float t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t; }
-					float d = a[c, c];
-					for (int j = 0; j < 8; j++) a[c, j] /= d;
-					for (int r = 0; r < 4; r++)
-						if (r != c) { float f = a[r, c]; for (int j = 0; j < 8; j++) a[r, j] -= f * a[c, j]; }
+					for (int i = c + 1; i < 4; i++) if (Math.Abs(m[i * 4 + c]) > Math.Abs(m[p * 4 + c])) p = i;
+					if (Math.Abs(m[p * 4 + c]) < 1e-12f) return new Matrix4x4();
+					for (int j = 0; j < 4; j++)
+					{
+						float t = m[c * 4 + j]; m[c * 4 + j] = m[p * 4 + j]; m[p * 4 + j] = t;
+						t = r[c * 4 + j]; r[c * 4 + j] = r[p * 4 + j]; r[p * 4 + j] = t;
+					}
+					float d = m[c * 4 + c];
+					for (int j = 0; j < 4; j++) { m[c * 4 + j] /= d; r[c * 4 + j] /= d; }
+					for (int i = 0; i < 4; i++)
+					{
+						if (i == c) continue;
+						float f = m[i * 4 + c];
+						for (int j = 0; j < 4; j++) { m[i * 4 + j] -= f * m[c * 4 + j]; r[i * 4 + j] -= f * r[c * 4 + j]; }
+					}
 				}
-				Matrix4x4 m = new Matrix4x4();
-				for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) m[i, j] = a[i, j + 4];
-				return m;
+				return FromRows(r);
 			}
 		}
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "{0}\t{1}\t{2}\t{3}\n{4}\t{5}\t{6}\t{7}\n{8}\t{9}\t{10}\t{11}\n{12}\t{13}\t{14}\t{15}",
-			m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
 	}
 
 	public struct Color : IEquatable<Color>
@@ -396,34 +329,12 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white => new Color(1, 1, 1, 1);
-		public static Color black => new Color(0, 0, 0, 1);
-		public static Color clear => new Color(0, 0, 0, 0);
-		public static Color red => new Color(1, 0, 0, 1);
-		public static Color green => new Color(0, 1, 0, 1);
-		public static Color blue => new Color(0, 0, 1, 1);
-		public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
-		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
-		public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
-		public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-		public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
-		public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
-		public static bool operator ==(Color x, Color y) => (Vector4)x == (Vector4)y;
+		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
 		public static bool operator !=(Color x, Color y) => !(x == y);
-		public static implicit operator Vector4(Color c) => new Vector4(c.r, c.g, c.b, c.a);
-		public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
 		public bool Equals(Color o) => r.Equals(o.r) && g.Equals(o.g) && b.Equals(o.b) && a.Equals(o.a);
 		public override bool Equals(object o) => o is Color c && Equals(c);
 		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-	}
-
-	public struct Color32
-	{
-		public byte r, g, b, a;
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-		public static implicit operator Color32(Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
-		static byte B(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
 	}
 
 	public struct Rect : IEquatable<Rect>
@@ -431,7 +342,6 @@ namespace UnityEngine
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
-		public static Rect zero => new Rect(0, 0, 0, 0);
 		public float xMin { get => x; set { float m = xMax; x = value; width = m - x; } }
 		public float yMin { get => y; set { float m = yMax; y = value; height = m - y; } }
 		public float xMax { get => x + width; set => width = value - x; }
@@ -439,8 +349,6 @@ namespace UnityEngine
 		public Vector2 position { get => new Vector2(x, y); set { x = value.x; y = value.y; } }
 		public Vector2 size { get => new Vector2(width, height); set { width = value.x; height = value.y; } }
 		public Vector2 center { get => new Vector2(x + width / 2f, y + height / 2f); set { x = value.x - width / 2f; y = value.y - height / 2f; } }
-		public Vector2 min => new Vector2(xMin, yMin);
-		public Vector2 max => new Vector2(xMax, yMax);
 		public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 		public bool Contains(Vector3 p) => Contains((Vector2)p);
 		public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
@@ -459,16 +367,9 @@ namespace UnityEngine
 		public Vector3 center { get => m_Center; set => m_Center = value; }
 		public Vector3 extents { get => m_Extents; set => m_Extents = value; }
 		public Vector3 size { get => m_Extents * 2f; set => m_Extents = value * 0.5f; }
-		public Vector3 min { get => m_Center - m_Extents; set => SetMinMax(value, max); }
-		public Vector3 max { get => m_Center + m_Extents; set => SetMinMax(min, value); }
-		public void SetMinMax(Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
-		public void Encapsulate(Vector3 p) => SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p));
-		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-		public void Expand(float amount) => m_Extents += new Vector3(amount, amount, amount) * 0.5f;
+		public Vector3 min => m_Center - m_Extents;
+		public Vector3 max => m_Center + m_Extents;
 		public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-		public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
-		public Vector3 ClosestPoint(Vector3 p) => Vector3.Min(Vector3.Max(p, min), max);
-		public float SqrDistance(Vector3 p) => (ClosestPoint(p) - p).sqrMagnitude;
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
 	}
 
@@ -477,18 +378,9 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
-		public static readonly float Epsilon = float.Epsilon;
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int v) => Math.Abs(v);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
-		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Cos(float f) => (float)Math.Cos(f);
-		public static float Tan(float f) => (float)Math.Tan(f);
-		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Min(params float[] values) { if (values.Length == 0) return 0f; float m = values[0]; for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i]; return m; }
@@ -499,19 +391,6 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
-		public static float MoveTowards(float cur, float target, float maxDelta) => Math.Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta;
-		public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
-		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
-		public static float Floor(float f) => (float)Math.Floor(f);
-		public static float Ceil(float f) => (float)Math.Ceiling(f);
-		public static float Round(float f) => (float)Math.Round(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
-		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-		public static float SmoothStep(float from, float to, float t) { t = Clamp01(t); t = -2f * t * t * t + 3f * t * t; return to * t + from * (1f - t); }
 	}
 
 	public static class Random
@@ -527,10 +406,6 @@ namespace UnityEngine
 		public static Vector3 insideUnitSphere
 		{
 			get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f); return v; }
-		}
-		public static Vector2 insideUnitCircle
-		{
-			get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f); return v; }
 		}
 	}
 }

@@ -16,9 +16,6 @@ namespace UnityEngine
 	}
 	public enum Space { World = 0, Self = 1 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class SleepTimeout
 	{
@@ -28,18 +25,12 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		KeypadEnter = 271,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		Insert = 277, Home = 278, End = 279, PageUp = 280, PageDown = 281,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		Delete = 127, KeypadEnter = 271, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
 		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
-		Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
+		Menu = 319, Mouse0 = 323, Mouse1, Mouse2
 	}
 
 	// Attributes (inspector hints; no effect here except SerializeField/RequireComponent).
@@ -75,15 +66,6 @@ namespace UnityEngine
 		internal readonly float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public virtual void Reset() { }
-	}
 
 	// A scene load request (SceneManager.LoadSceneAsync, Application.LoadLevelAsync): done when the load has happened.
 	public class AsyncOperation : YieldInstruction
@@ -91,9 +73,7 @@ namespace UnityEngine
 		internal bool m_Done;
 		public bool isDone => m_Done;
 		public float progress => m_Done ? 1f : allowSceneActivation ? 0f : 0.9f;
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public event Action<AsyncOperation> completed;
-		internal void Finish() { m_Done = true; completed?.Invoke(this); }
+		internal void Finish() { m_Done = true; }
 	}
 }

@@ -46,8 +46,6 @@ namespace UnityEngine
 		}
 		public static void DestroyImmediate(Object obj) => Runtime.DestroyNow(obj);
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Runtime.DestroyNow(obj);
-		public static void DestroyObject(Object obj) => Destroy(obj);
-		public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
 
 		// Keeps a root GameObject (or the root object of a component) across scene loads.
 		public static void DontDestroyOnLoad(Object target)

@@ -46,8 +46,9 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
+		[NonSerialized] Vector3 vel, angVel; // not copied by Instantiate: a clone starts at rest
+		public Vector3 velocity { get { return vel; } set { vel = value; } }
+		public Vector3 angularVelocity { get { return angVel; } set { angVel = value; } }
 		public float mass { get { return m; } set { m = Mathf.Max(value, 1e-7f); } }
 		float m = 1f;
 		public float drag { get; set; }
@@ -239,7 +240,7 @@ namespace UnityEngine
 			List<Collider> all = LiveColliders();
 			Dictionary<Collider, Vector3[]> box = new Dictionary<Collider, Vector3[]>();
 			Dictionary<Collider, Rigidbody> body = new Dictionary<Collider, Rigidbody>();
-			foreach (Collider c in all) { Vector3 a, b; c.WorldBox(out a, out b); box[c] = new[] { a, b, a, b }; body[c] = c.attachedRigidbody; }
+			foreach (Collider c in all) { Vector3 a, b; c.WorldBox(out a, out b); box[c] = new[] { a, b }; body[c] = c.attachedRigidbody; }
 			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
 			{
 				if (!rb.Free) continue;
@@ -292,7 +293,7 @@ namespace UnityEngine
 				{
 					Vector3 a, b; c.WorldBox(out a, out b);
 					Vector3[] s = box[c];
-					s[2] = a; s[3] = b; s[0] = Vector3.Min(s[0], a); s[1] = Vector3.Max(s[1], b);
+					s[0] = Vector3.Min(s[0], a); s[1] = Vector3.Max(s[1], b); // swept: start and end of the step
 				}
 			}
 			// Overlaps of the swept boxes; a pair needs a body on one side (and a free body for a collision).
@@ -324,7 +325,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<long, Contact> p in before)
 			{
 				Contact c = p.Value;
-				if (now.ContainsKey(p.Key) || c.a == null || c.b == null || !c.a.gameObject.activeInHierarchy || !c.b.gameObject.activeInHierarchy) continue;
+				if (now.ContainsKey(p.Key) || !c.a.Live || !c.b.Live) continue; // as Unity: no exit for a disabled, inactive or destroyed collider
 				Send(c.a, c.b, c.trigger ? "OnTriggerExit" : "OnCollisionExit", c.trigger);
 			}
 		}

@@ -11,7 +11,7 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public int sortingOrder { get; set; }
 		Material[] shared = new Material[0];
-		readonly HashSet<Material> own = new HashSet<Material>(); // copies made by .material(s)
+		[NonSerialized] readonly HashSet<Material> own = new HashSet<Material>(); // copies made by .material(s)
 
 		public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = value != null ? (Material[])value.Clone() : new Material[0]; } }
 		public Material sharedMaterial

@@ -21,6 +21,8 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) => s_Objects.Add(go);
 		internal static void RegisterBehaviour(Behaviour b) => s_Behaviours.Add(b);
+		internal static int ObjectCount => s_Objects.Count;
+		internal static List<GameObject> CreatedSince(int first) => s_Objects.GetRange(first, s_Objects.Count - first).FindAll(g => !g.m_Destroyed);
 		internal static List<GameObject> AllGameObjects() { List<GameObject> l = new List<GameObject>(); foreach (GameObject g in s_Objects) if (!g.m_Destroyed) l.Add(g); return l; }
 		internal static int RootIndex(Transform t)
 		{
@@ -275,15 +277,13 @@ namespace UnityEngine
 			if (c.m_Done) return;   // stopped from inside
 			if (!more) { Finish(c); return; }
 			object y = c.m_Routine.Current;
-			c.m_WaitOn = null; c.m_WaitOp = null; c.m_Phase = 0; c.m_WaitUntil = 0f; c.m_WaitFrame = Time.frameCount;
+			c.m_WaitOn = null; c.m_WaitOp = null; c.m_WaitUntil = 0f; c.m_WaitFrame = Time.frameCount;
 			switch (y)
 			{
 				case WaitForSeconds w: c.m_WaitUntil = Time.time + w.m_Seconds; break;
 				case Coroutine co: c.m_WaitOn = co; break;
 				case IEnumerator ie: c.m_WaitOn = StartCoroutine(c.m_Owner, ie, null); break;
 				case AsyncOperation op: c.m_WaitOp = op; break;
-				case WaitForEndOfFrame _: c.m_Phase = 1; c.m_WaitFrame = Time.frameCount - 1; break;
-				case WaitForFixedUpdate _: c.m_Phase = 2; break;
 			}
 			if (c.m_WaitOn != null && c.m_WaitOn.m_Done) c.m_WaitOn = null;
 		}
@@ -293,14 +293,14 @@ namespace UnityEngine
 			c.m_Done = true;
 			s_Coroutines.Remove(c);
 			foreach (Coroutine p in s_Coroutines.ToArray())
-				if (p.m_WaitOn == c && !p.m_Done && Object.Alive(p.m_Owner)) { p.m_WaitOn = null; if (p.m_Phase == 0) Advance(p); }
+				if (p.m_WaitOn == c && !p.m_Done && Object.Alive(p.m_Owner)) { p.m_WaitOn = null; Advance(p); }
 		}
 
-		static void RunCoroutines(int phase)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
-				if (c.m_Done || c.m_Phase != phase) continue;
+				if (c.m_Done) continue;
 				if (!Object.Alive(c.m_Owner) || !c.m_Owner.m_GameObject.activeInHierarchy) { c.m_Done = true; s_Coroutines.Remove(c); continue; }
 				if (Time.frameCount <= c.m_WaitFrame || Time.time < c.m_WaitUntil) continue;
 				if (c.m_WaitOn != null && !c.m_WaitOn.m_Done || c.m_WaitOp != null && !c.m_WaitOp.isDone) continue;
@@ -362,16 +362,14 @@ namespace UnityEngine
 						CallAll("FixedUpdate");
 						Physics.Simulate(fdt);
 						Time.s_FixedTime += fdt;
-						RunCoroutines(2);
 					}
 					finally { Time.s_InFixed = false; }
 				}
 				CallAll("Update");
-				RunCoroutines(0);
+				RunCoroutines();
 				CallAll("LateUpdate");
 				GUI.BeginFrame();
 				CallAll("OnGUI");
-				RunCoroutines(1);
 				ProcessDestroys();
 				SceneManager.ExecutePending();
 				Input.EndFrame();
@@ -381,10 +379,11 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			s_Suspend = 0; s_InFrame = false;
 			DestroyRoots(g => true);
 			foreach (GameObject g in s_Objects.ToArray()) if (!g.m_Destroyed) DestroyNow(g);
 			s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_DestroyMarked.Clear();
-			s_FixedAccum = 0f; s_Suspend = 0;
+			s_FixedAccum = 0f;
 		}
 	}
 }

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
-
 	public struct Scene
 	{
 		readonly int m_Handle;   // build index; -1 = DontDestroyOnLoad, -2 = none
@@ -43,12 +41,8 @@ namespace UnityEngine.SceneManagement
 
 		public static void LoadScene(string sceneName) => Request(Index(sceneName, true), null);
 		public static void LoadScene(int sceneBuildIndex) => Request(Check(sceneBuildIndex), null);
-		public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(sceneBuildIndex);
 		public static AsyncOperation LoadSceneAsync(string sceneName) { AsyncOperation op = new AsyncOperation(); Request(Index(sceneName, true), op); return op; }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { AsyncOperation op = new AsyncOperation(); Request(Check(sceneBuildIndex), op); return op; }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(sceneBuildIndex);
 
 		static int Index(string name, bool log)
 		{
@@ -94,8 +88,16 @@ namespace UnityEngine.SceneManagement
 			Runtime.DestroyRoots(g => g.m_Scene != DontDestroyScene);
 			s_Active = index;
 			Time.LevelLoaded();
+			// As a scene file: everything is built first (fields set), then the active objects get Awake/OnEnable.
+			int first = Runtime.ObjectCount;
+			Runtime.s_Suspend++;
 			try { s_Builders[index]?.Invoke(); }
 			catch (Exception e) { Debug.LogException(e); }
+			finally { Runtime.s_Suspend--; }
+			List<GameObject> created = Runtime.CreatedSince(first);
+			HashSet<GameObject> set = new HashSet<GameObject>(created);
+			foreach (GameObject g in created)
+				if (g.activeInHierarchy && (g.transform.parent == null || !set.Contains(g.transform.parent.gameObject))) Runtime.ActivationChanged(g, true);
 			// OnLevelWasLoaded goes to the kept objects and the new ones.
 			foreach (GameObject g in Runtime.AllGameObjects())
 				if (g.transform.parent == null) Broadcast(g, index);

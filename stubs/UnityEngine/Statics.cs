@@ -23,9 +23,7 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad => s_Time - s_LevelLoad;
 		public static float fixedTime => s_FixedTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedUnscaledDeltaTime => fixedDeltaTime;
 		public static float maximumDeltaTime { get; set; } = 1f / 3f;
-		public static float smoothDeltaTime => s_DeltaTime;
 		public static int frameCount => s_Frame;
 		public static float timeScale
 		{
@@ -52,10 +50,7 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 rawPosition { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -99,7 +94,7 @@ namespace UnityEngine
 		{
 			if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
 			TouchPhase ph = s_Down ? TouchPhase.Began : s_Up ? TouchPhase.Ended : s_Delta.sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
-			return new Touch { fingerId = index, position = s_Pointer, rawPosition = s_Pointer, deltaPosition = s_Delta, deltaTime = Time.unscaledDeltaTime, tapCount = 1, phase = ph };
+			return new Touch { fingerId = index, position = s_Pointer, deltaPosition = s_Delta, phase = ph };
 		}
 		public static Touch[] touches { get { Touch[] a = new Touch[touchCount]; for (int i = 0; i < a.Length; i++) a[i] = GetTouch(i); return a; } }
 
@@ -111,8 +106,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
 
 		// Virtual buttons of Unity's default input settings that the code names.
-		public static bool GetButton(string name) => ButtonKeys(name, GetKey);
-		public static bool GetButtonDown(string name) => ButtonKeys(name, GetKeyDown);
 		public static bool GetButtonUp(string name) => ButtonKeys(name, GetKeyUp);
 		static bool ButtonKeys(string name, Func<KeyCode, bool> f)
 		{
@@ -133,8 +126,6 @@ namespace UnityEngine
 			string n = (name ?? "").Trim().ToLowerInvariant();
 			if (n.Length == 1 && n[0] >= 'a' && n[0] <= 'z') return KeyCode.A + (n[0] - 'a');
 			if (n.Length == 1 && n[0] >= '0' && n[0] <= '9') return KeyCode.Alpha0 + (n[0] - '0');
-			if (n.Length == 3 && n[0] == '[' && n[2] == ']' && char.IsDigit(n[1])) return KeyCode.Keypad0 + (n[1] - '0');
-			if (n.StartsWith("f") && int.TryParse(n.Substring(1), out int f) && f >= 1 && f <= 12) return KeyCode.F1 + (f - 1);
 			if (n.StartsWith("mouse ") && int.TryParse(n.Substring(6), out int mb) && mb >= 0 && mb <= 2) return KeyCode.Mouse0 + mb;
 			switch (n)
 			{
@@ -167,9 +158,8 @@ namespace UnityEngine
 		public static int width => s_Width;
 		public static int height => s_Height;
 		public static float dpi { get; set; } = 160f;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		internal static void Reset() { s_Width = 1280; s_Height = 720; dpi = 160f; orientation = ScreenOrientation.LandscapeLeft; sleepTimeout = SleepTimeout.SystemSetting; }
+		internal static void Reset() { s_Width = 1280; s_Height = 720; dpi = 160f; sleepTimeout = SleepTimeout.SystemSetting; }
 	}
 
 	public static class Application
@@ -177,15 +167,9 @@ namespace UnityEngine
 		internal static readonly List<string> s_OpenedUrls = new List<string>();
 		public static bool isPlaying => true;
 		public static bool isEditor => false;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
 		public static string version => "1.0";
 		public static string identifier => "com.company.game";
-		[Obsolete("bundleIdentifier is deprecated. Use identifier instead.")]
-		public static string bundleIdentifier => identifier;
 		public static string persistentDataPath => Directory.GetCurrentDirectory();
-		public static int targetFrameRate { get; set; } = -1;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static void OpenURL(string url) { s_OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
@@ -194,8 +178,6 @@ namespace UnityEngine
 		[Obsolete("Use SceneManager.LoadScene")] public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
 		[Obsolete("Use SceneManager.LoadSceneAsync")] public static AsyncOperation LoadLevelAsync(int index) => SceneManagement.SceneManager.LoadSceneAsync(index);
 		[Obsolete("Use SceneManager.LoadSceneAsync")] public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
-		[Obsolete("Use SceneManager.GetActiveScene")] public static int loadedLevel => SceneManagement.SceneManager.GetActiveScene().buildIndex;
-		[Obsolete("Use SceneManager.GetActiveScene")] public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
 	}
 
 	public static class Debug
@@ -218,7 +200,6 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void Break() { }
 		static string Str(object o) => o == null ? "Null" : o is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : o.ToString();
 	}
 

@@ -59,22 +59,14 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
 		public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint3x4(p);
-		public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
-		public Vector3 TransformVector(Vector3 v) => localToWorldMatrix.MultiplyVector(v);
-		public Vector3 InverseTransformVector(Vector3 v) => worldToLocalMatrix.MultiplyVector(v);
 
 		// ---- moves ----
 		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-		public void Translate(Vector3 translation, Transform relativeTo) => position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
 
 		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
 		public void Rotate(Vector3 eulers, Space relativeTo)
@@ -84,7 +76,6 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-		public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
 		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
 		{
@@ -105,7 +96,6 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 
 		// ---- hierarchy ----
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
@@ -140,7 +130,6 @@ namespace UnityEngine
 			List<Transform> l = m_Parent.m_Children;
 			l.Remove(this); l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
 		}
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
@@ -199,7 +188,6 @@ namespace UnityEngine
 			get { return new Vector2(m_LocalPosition.x, m_LocalPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
 		}
-		public Vector3 anchoredPosition3D { get { return m_LocalPosition; } set { localPosition = value; } }
 		public Vector2 offsetMin
 		{
 			get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
@@ -229,21 +217,6 @@ namespace UnityEngine
 				return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
 			}
 		}
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-		{
-			Vector2 ps = m_Parent is RectTransform p ? p.rect.size : Vector2.zero;
-			int i = (int)axis;
-			Vector2 sd = m_SizeDelta;
-			sd[i] = size - ps[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
-			m_SizeDelta = sd;
-		}
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			Rect r = rect;
-			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0));
-			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0));
-		}
-		public enum Axis { Horizontal, Vertical }
 
 		internal void CopyFrom(RectTransform o) { m_AnchorMin = o.m_AnchorMin; m_AnchorMax = o.m_AnchorMax; m_Pivot = o.m_Pivot; m_SizeDelta = o.m_SizeDelta; }
 	}

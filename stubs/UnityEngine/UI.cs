@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine.UI, UnityEngine.Canvas/RectOffset): UI widgets that hold their state
 // (nothing is drawn) and a GraphicRaycaster. Screen rectangle of a graphic, kept simple: its RectTransform's world
 // position is taken as its screen centre and sizeDelta x lossyScale as its size (canvases in screen pixels).
+using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -76,13 +77,13 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
-		public class ButtonClickedEvent : UnityEvent { }
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 	}
 
 	public class Toggle : Selectable
 	{
-		public class ToggleEvent : UnityEvent<bool> { }
+		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 		bool on = true;
 		public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
@@ -90,7 +91,7 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		public class SliderEvent : UnityEvent<float> { }
+		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 		public float minValue { get; set; }
 		public float maxValue { get; set; } = 1f;
