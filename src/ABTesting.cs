@@ -23,13 +23,13 @@ public class ABTesting : MonoBehaviour
 						sum_+=v ;
 					
 					// Weighted draw. With weights {1,3}, val falls in 0..3, so values 1..3 give
-					// group 1 (odds 3 to 1).
+					// group 2 (odds 3 to 1). Groups count from 1: 0 is "not assigned".
 					var val = UnityEngine.Random.Range(0,sum_);
 					for(int i=0;i<ngroups;i++)
 					{
 						if(val<repartitions[i])
 						{
-							group_ = i;
+							group_ = i + 1;
 							break ;
 						}
 						val-=repartitions[i];

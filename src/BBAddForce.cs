@@ -6,7 +6,7 @@ public class BBAddForce : MonoBehaviour
     /// <summary>
     /// Pushes the body along negative Z with a fixed force of 90 units.
     /// </summary>
-    public void OnColliderEnter()
+    public void OnCollisionEnter()
     {
         Vector3 offforce = new Vector3(0, 0, -90f);
         GetComponent<Rigidbody>().AddForce(offforce);

@@ -190,7 +190,7 @@ public class Cutscene : MonoBehaviour
 		{
 			if (m.Name == e.method && Accepts(m, args) && !m.IsDefined(typeof(CutsceneEventExcludeAttribute), true))
 			{
-				m.Invoke(e.target, args);
+				m.Invoke(e.target, BindingFlags.DoNotWrapExceptions, null, args, null);
 				return;
 			}
 		}

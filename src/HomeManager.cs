@@ -651,6 +651,8 @@ public class HomeManager : MonoBehaviour {
 		StartCoroutine("check_buttonState", 0.5f);
 		PluginScript.Instance.track("Home/GPGS/LogOut");
 		PluginUtils.shared.PlayServicesLogout();
+		// A sign-out raises no sign-in event, so the signed-out state is shown here.
+		SwitchGPGSStateCB();
 
 	}
 	/// <summary>

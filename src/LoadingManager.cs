@@ -29,6 +29,8 @@ public class LoadingManager : MonoBehaviour
 		// Must be set before the scene change, because the new scene's LoadingManager reads it in
 		// its coroutine.
 		GlobalManager.Instance.sceneToLoad = sceneToLoad;
+		// Cleared so that LoadingScript, in the same scene, leaves the route to this class.
+		BBPlayerPref.Instance.sceneNeedToLoad = BBPlayerPref.enumSceneToLoad.None;
 		SceneManager.LoadScene("Loading");
 	}
 

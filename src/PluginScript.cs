@@ -366,8 +366,7 @@ public class PluginScript : MonoBehaviour
 		// The ready flag drops before showing so the same loaded video is not offered twice; index
 		// must be valid for listVideoAds or this throws.
 		listVideoAds[index].ready = false;
-        // The callback is added to a shared event and is not removed here, so repeated calls
-        // accumulate subscribers.
+        // The callback waits on a shared event; CollectionEventManager.VideoEnded answers it once.
         CollectionEventManager.onvideoend += onfinish;
         AndroidPlugin.Adskit.showVideo(index);
 	}

@@ -70,9 +70,10 @@ public class TriggerCutsceneContinuous : MonoBehaviour {
 
                 for (int i = 0; i < cutscene.events.Length; i++) {
                     /// if the event occurs in the earlier part of the play then dont fire
-                    if (cutscene.events[i].startTime < playTime) {
-                        // Removing before adding keeps each event listed once. Events earlier than
-                        // playTime are marked finished so they do not fire again.
+                    if (cutscene.events[i].startTime < cutscene.GetTotalTime() - playTime) {
+                        // Removing before adding keeps each event listed once. Events before the
+                        // resume point (the total minus playTime) are marked finished so they do
+                        // not fire again.
                         cutscene.finishedEvents.Remove(cutscene.events[i]);
                         cutscene.finishedEvents.Add(cutscene.events[i]);
                     }

@@ -15,12 +15,15 @@ public class UIServerNix : MonoBehaviour
 		main = this;
 	}
 
-	// Hides the current page and shows the named one. _currentPage is set first because the panel
-	// broadcasts it when it is shown.
+	// Hides the current page and the overlays shown over it, and shows the named one. _currentPage is
+	// set first because the panel broadcasts it when it is shown.
 	public void ShowPage(string page)
 	{
 		if (page != _currentPage)
 			Show(_currentPage, false);
+		foreach (Transform t in transform)
+			if (t.gameObject.activeSelf && t != Page(page) && t.GetComponent<CPanelNix>() != null)
+				t.GetComponent<CPanelNix>().SetActive(false);
 		_currentPage = page;
 		Show(page, true);
 	}

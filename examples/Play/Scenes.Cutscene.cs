@@ -57,8 +57,9 @@ public static partial class Scenes
 		foreach (string n in new[] { "Idle", "Walk", "Run" })
 			anim.AddClip(new AnimationClip { name = n, length = 1f }, n);
 		hero = h.Add<CutsceneCharacter>();
+		hero.runSpeed = 8f;
 		hero.startDestinationPoint = Go("HeroStart", null, new Vector3(-6, 0, 0)).transform;
-		Ev(cs, 1f, hero, "SetDistination", Go("HeroTarget", null, new Vector3(12, 0, 0)).transform, 1f);
+		Ev(cs, 1f, hero, "SetDistination", Go("HeroTarget", null, new Vector3(12, 0, 0)).transform, 3f);
 		return cs;
 	}
 
@@ -70,7 +71,8 @@ public static partial class Scenes
 		GameObject[] bb = new GameObject[6];
 		for (int i = 0; i < 6; i++)
 			bb[i] = Off(Bubble("BB" + i, null, new Vector3(-4 + 2 * i, 1, 4)));
-		GameObject cannon = Off(Solid("Cannon", null, new Vector3(-6, 1, 6), new Vector3(1, 1, 3)));
+		// The cannon stands where MoveBBtoCannon and CannonExplosion put the loaded bubble and the blast.
+		GameObject cannon = Off(Solid("Cannon", null, new Vector3(-44.45f, 58.3f, -107f), new Vector3(1, 1, 3)));
 		GameObject boom = Off(Go("Boom")), target = Off(Go("TargetMark", null, true, typeof(Target)));
 		Transform helpers = Go("Helpers").transform;
 		AppearBB ab = helpers.gameObject.Add<AppearBB>();
@@ -92,6 +94,7 @@ public static partial class Scenes
 		at.target = ht.target = target;
 		Action_SetPosition camPos = cm.cam[1].gameObject.Add<Action_SetPosition>();
 		Action_SetRotation camRot = cm.cam[1].gameObject.Add<Action_SetRotation>();
+		camRot.rotation = cm.cam[1].transform.localEulerAngles;
 
 		Ev(cs, 0f, fade, "SetFadeValue", 1f);
 		Ev(cs, 0.5f, fade, "SetFadeValue", 0.5f);
@@ -102,8 +105,8 @@ public static partial class Scenes
 		Ev(cs, 2f, ac, "PopCannonAndBB");
 		Ev(cs, 2f, at, "TargetNow");
 		Ev(cs, 3f, mb, "MoveBB");
-		Ev(cs, 3f, camPos, "SetPosition", new Vector3(2, 4, -12));
-		Ev(cs, 3f, camRot, "SetRotationY", 20f);
+		Ev(cs, 3f, camPos, "SetPosition", new Vector3(-44, 61, -116));
+		Ev(cs, 3f, camRot, "SetRotationY", -3f);
 		Ev(cs, 4f, ce, "AnExplosiooon");
 		Ev(cs, 4f, ae, "PopBoom");
 		Ev(cs, 5f, he, "HideBoom");
@@ -160,7 +163,7 @@ public static partial class Scenes
 		Ev(cs, 2f, cm, "OnCamera", 1);
 		Ev(cs, 2.5f, sv, "SetVelocity", new Vector3(1, 2, 0));
 		Ev(cs, 2.5f, sv, "SetVelocityY", 4f);
-		Ev(cs, 2.5f, st, "SetTorque", new Vector3(0, 0, 1));
+		Ev(cs, 2.5f, st, "SetTorque", new Vector3(0, 1, 0));
 		Ev(cs, 2.5f, st, "SetTorqueY", 3f);
 		Ev(cs, 3f, cage.GetComponent<CageExplosion>(), "ExploseMeNowForCinematic");
 		Ev(cs, 3f, cc, "ExploseMeNowForCinematic");
@@ -197,7 +200,7 @@ public static partial class Scenes
 		TriggerCutscene tc = Solid("Zone", null, new Vector3(0, 1, 0), new Vector3(2, 3, 4), 0f, true).Add<TriggerCutscene>();
 		tc.cutsceneName = "Cutscene02";
 		tc.triggerObject = hero.gameObject;
-		Solid("ZoneContinuous", null, new Vector3(6, 1, 0), new Vector3(2, 3, 4), 0f, true).Add<TriggerCutsceneContinuous>().cutsceneName = "Cutscene02";
+		Solid("ZoneContinuous", null, new Vector3(4, 1, 0), new Vector3(2, 3, 4), 0f, true).Add<TriggerCutsceneContinuous>().cutsceneName = "Cutscene02";
 
 		Ev(cs, 0.5f, spawn, "Spawn");
 		Ev(cs, 1f, active, "SetState", false);

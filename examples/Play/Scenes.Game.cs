@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	public const int Levels = 240;
+	public const int Levels = 200; // the map: 10 worlds of 20 levels
 	static readonly string[] worlds = { "WorldGarden", "WorldTrain", "WorldRaft" };
 	static readonly string[] monsters = { "MonsterCube", "MonsterRectangle", "MonsterTriangle", "MonsterBaril" };
 	static readonly string[] extras = { null, "Box", "Ice", "Glass", "Geyser", "Bumper", "Rain", "Meteor" };
@@ -43,6 +43,7 @@ public static partial class Scenes
 		{
 			LevelProfile l = Layout(i);
 			l.nbTuto = i + 1;
+			l.sceneObjects[1].tutoTarget = true; // its first monster
 			lm.TutoList.Add(l);
 		}
 	}
@@ -69,7 +70,9 @@ public static partial class Scenes
 		Solid("Ground", w.transform, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60));
 		if (name == "WorldRaft")
 		{
-			Floater f = Solid("Raft", w.transform, new Vector3(12, 0.5f, 12), new Vector3(4, 1, 4), 5f).Add<Floater>();
+			// The raft floats on water a unit above the ground (Floater's lift balances gravity at the water for a mass of 1).
+			Floater f = Solid("Raft", w.transform, new Vector3(12, 0.5f, 12), new Vector3(4, 1, 4), 1f).Add<Floater>();
+			f.waterLevel = 1f;
 			f.floatHeight = 1f;
 			f.bounceDamp = 0.05f;
 		}
@@ -114,7 +117,7 @@ public static partial class Scenes
 	{
 		if (name == "Rain")
 			return Go(name, parent, true, typeof(BBWeather));
-		GameObject o = Solid(name, parent, Vector3.zero, Vector3.one, name == "Meteor" ? 0f : 1f, name == "Geyser" || name == "Meteor");
+		GameObject o = Solid(name, parent, Vector3.zero, Vector3.one, name == "Meteor" || name == "Geyser" ? 0f : 1f, name == "Geyser" || name == "Meteor");
 		o.tag = "BBObj";
 		o.Add<BBObject>();
 		switch (name)
@@ -123,7 +126,7 @@ public static partial class Scenes
 			case "Ice": Go("IceLayer", Go("Roof", o.transform).transform, true, typeof(BBIceLayer)); break;
 			case "Glass": Go("GlassLayer", o.transform, true, typeof(BBGlassLayer)); break;
 			case "Geyser": o.Add<Geyser>(); Go("HiddenForce", o.transform, true, typeof(BoxCollider)); break;
-			case "Bumper": o.Add<BBAddForce>(); break;
+			case "Bumper": o.Add<BBAddForce>(); o.GetComponent<Rigidbody>().drag = 2f; break; // drag: the ground's friction
 			case "Meteor":
 				// A meteor falling on the level: it bursts on what it touches.
 				o.Add<Rigidbody>();
@@ -211,7 +214,9 @@ public static partial class Scenes
 		Transform w = Page(ui, "WinPanel");
 		gm.LvDisplayWin = Txt("Level", w);
 		gm.DisplayCoinsReward = Txt("Coins", w);
-		Btn("Next", w, gm.clickQuitWinPanel, gm.nextLevel);
+		Button next = Btn("Next", w, gm.clickQuitWinPanel, gm.nextLevel);
+		if (tuto) // after a tutorial, Next plays its level as a level
+			next.onClick.AddListener(() => LevelsManagerPrefab.Instance.ImNotATutoLevel());
 		Btn("RetryWin", w, gm.clickQuitWinPanel, tuto ? (UnityAction)gm.retryThisTutoLevel : gm.retryLevelAfterWin);
 		Btn("ShopWin", w, gm.showShop);
 		Btn("WinMap", w, gm.clickQuitWinPanel, () => sl.letsLoadScene("LevelSelector 1"));

@@ -20,9 +20,12 @@ public static partial class Scenes
 		UIServerNix ui = Server(c, "LvSelectUI", "LvSelectUI", "Shop", "Alert");
 		c.gameObject.Add<LvSelectUIManager>();
 		Transform sel = Page(ui, "LvSelectUI");
-		Btn("Home", sel, () => sfx.PlaySFXNow(sfx.click), () => sl.letsLoadScene("Menu"));
-		Btn("ShopMap", sel, () => sfx.PlaySFXNow(sfx.click), () => ui.ShowPage("Shop"));
+		// Screen-space UI: Home at the top left, the shop at the top right, the banner at the bottom.
+		Btn("Home", sel, () => sfx.PlaySFXNow(sfx.click), () => sl.letsLoadScene("Menu")).transform.localPosition = new Vector3(50, 670, 0);
+		Btn("ShopMap", sel, () => sfx.PlaySFXNow(sfx.click), () => ui.ShowPage("Shop")).transform.localPosition = new Vector3(1230, 670, 0);
 		GameObject banner = Img("Banner", sel).gameObject;
+		banner.transform.localPosition = new Vector3(640, 25, 0);
+		((RectTransform)banner.transform).sizeDelta = new Vector2(320, 50);
 		lm.adsSprites = new[] { banner.Add<AdsSprite>() };
 		banner.Add<CheckPub>();
 		Txt("AlertText", Page(ui, "Alert"));
@@ -33,7 +36,9 @@ public static partial class Scenes
 		// scene's button cannot reach, so it has no call.
 		lm.btnInAppFromNoVideo = Btn("UnlockAll", noVideo).gameObject;
 
-		// The scrolling map: its content holds the world blocks, the camera looks at them from the front.
+		// The scrolling map: its content holds the world blocks, the camera looks at them from the front, close
+		// enough that a world is wider than the view until the intro move pulls it back; its far plane gives
+		// the width within which blocks show their cubes.
 		RectTransform map = Canvas("Map");
 		RectTransform content = (RectTransform)Go("Content", map).transform;
 		lm.scrollView = map.gameObject.Add<ScrollRect>();
@@ -55,7 +60,8 @@ public static partial class Scenes
 			typeof(LevelSelectorManager).GetField(w + "Prefab").SetValue(lm, b);
 		}
 
-		Camera cam = Cam("Main Camera", new Vector3(0, -70, -60), new Vector3(0, -70, 0));
+		Camera cam = Cam("Main Camera", new Vector3(0, -70, -30), new Vector3(0, -70, 0));
+		cam.farClipPlane = 60f;
 		cam.gameObject.Add<TestScrollview_clicObj>();
 		LevelSelectorCamera2 lc = cam.gameObject.Add<LevelSelectorCamera2>();
 		lc.MiddleScene = middle;
@@ -64,9 +70,13 @@ public static partial class Scenes
 		lc.PopupNoVieoAvaible = noVideo.gameObject;
 		lc.popupAlert = Page(ui, "Alert").gameObject;
 		lc.worldparts = new GameObject[0];
-		// The bubble fired at a tap: its body bursts on what it touches.
-		GameObject fire = Bubble("BubbleBlastFire", prefabs, Vector3.zero, 20f);
-		LevelSelectorBubbleBlast bl = fire.transform.GetChild(0).gameObject.Add<LevelSelectorBubbleBlast>();
+		// The bubble fired at a tap: its body ("BBBody", as the cubes check) bursts on what it touches.
+		GameObject fire = Go("BubbleBlastFire", prefabs);
+		GameObject body = Go("BBBody", fire.transform, true, typeof(MeshFilter), typeof(MeshRenderer), typeof(SphereCollider));
+		Rigidbody rb = body.Add<Rigidbody>();
+		rb.mass = 20f;
+		rb.useGravity = false;
+		LevelSelectorBubbleBlast bl = body.Add<LevelSelectorBubbleBlast>();
 		bl.explosion = Go("BubbleExplosion", prefabs);
 		bl.bubbleshout = Snds("shout", 5);
 		bl.sfx_lock = Snd("lock");
@@ -78,7 +88,7 @@ public static partial class Scenes
 	{
 		GameObject go = Go("LevelSelectorCube", prefabs);
 		go.Add<BoxCollider>().isTrigger = true;
-		go.transform.localScale = Vector3.one * 3f;
+		go.transform.localScale = Vector3.one * 2.5f;
 		LevelSelectorCube cube = go.Add<LevelSelectorCube>();
 		cube.body = Go("Body", go.transform, true, typeof(MeshFilter)).Add<MeshRenderer>();
 		GameObject number = Go("Number", go.transform, new Vector3(0, 0, -0.6f), typeof(MeshRenderer));
@@ -91,7 +101,9 @@ public static partial class Scenes
 		return cube;
 	}
 
-	// A world block: its reperes, 20 level points and effects (child 0), its cubes (child 1), its edges.
+	// A world block: its reperes, 20 level points and effects (child 0), its cubes (child 1), its edges. The
+	// intro frames a world from Repere1 (about the left edge) to Repere2, Repere3 at the bottom; the points sit
+	// in what it shows.
 	static LevelSelectorBG Block(W type, Transform prefabs, LevelSelectorCube cube)
 	{
 		LevelSelectorBG b = Go("Block" + type, prefabs).Add<LevelSelectorBG>();
@@ -101,21 +113,21 @@ public static partial class Scenes
 		Go("Cubes", b.transform);
 		Go("Left", b.transform, new Vector3(-37.5f, 0, 0));
 		Go("Right", b.transform, new Vector3(37.5f, 0, 0));
-		Go("Repere1", decor, new Vector3(-32, 0, 0), typeof(LevelSelectorRepere));
-		Go("Repere2", decor, new Vector3(16, 0, 0), typeof(LevelSelectorRepere));
+		Go("Repere1", decor, new Vector3(-24, 0, 0), typeof(LevelSelectorRepere));
+		Go("Repere2", decor, new Vector3(24, 0, 0), typeof(LevelSelectorRepere));
 		Go("Repere3", decor, new Vector3(0, -15, 0), typeof(LevelSelectorRepere));
 		if (type == W.EmptyBegin)
 			b.BeginSign = Go("BeginSign", decor).Add<TMPro.TextMeshPro>();
 		if (type == W.EmptyBegin || type == W.EmptyEnd)
 			return b;
 		for (int i = 0; i < 20; i++)
-			Go("Point" + i, decor, new Vector3(-18 + 9 * (i % 5), 12 - 8 * (i / 5), 0), typeof(LevelSelectorPoint));
-		// What a bubble touches behind the cubes: water, a tree, sand and a barrel.
-		Solid("Water", decor, new Vector3(-30, -20, 5), new Vector3(10, 2, 4), 0f, true).Add<LevelSelectorSplash>().splash = Go("Splash", prefabs);
+			Go("Point" + i, decor, new Vector3(-14 + 10 * (i % 4), 8 - 5 * (i / 4), 0), typeof(LevelSelectorPoint));
+		// What a bubble touches right of the cubes: water, sand, a tree and a barrel.
+		Solid("Water", decor, new Vector3(23, -12, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorSplash>().splash = Go("Splash", prefabs);
 		decor.Find("Water").GetComponent<LevelSelectorSplash>().plouf = Snd("plouf");
-		Solid("Tree", decor, new Vector3(30, 20, 5), new Vector3(4, 8, 4), 0f, true).Add<LevelSelectorGreen>().shake = Go("Shake", prefabs);
-		Solid("Sand", decor, new Vector3(-30, 20, 5), new Vector3(6, 2, 4), 0f, true).Add<LevelSelectorDust>().dust = Go("Dust", prefabs);
-		Solid("Barrel", decor, new Vector3(30, -20, 5), new Vector3(2, 3, 2), 0f, true).Add<LevelSelectorExplosion>().explosion = Go("Explosion", prefabs);
+		Solid("Sand", decor, new Vector3(23, -7, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorDust>().dust = Go("Dust", prefabs);
+		Solid("Tree", decor, new Vector3(23, 8, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorGreen>().shake = Go("Shake", prefabs);
+		Solid("Barrel", decor, new Vector3(23, 3, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorExplosion>().explosion = Go("Explosion", prefabs);
 		return b;
 	}
 }

@@ -16,9 +16,10 @@ public static partial class Scenes
 		Button services = Btn("GameService", home, () => h.callAPage("GameService"));
 		Btn("OtherGames", home, h.callOtherGames);
 		Btn("MoreGames", home, h.callMoreGames);
-		Transform aotd = Btn("AppOfDay", home, h.callAppOfDay).transform;
-		// The app of the day's picture: its clicks, and the home button's, reach AppOfTheDayU5.Clicked.
-		Go("AppTexture", aotd, true, typeof(AdvancedButton), typeof(AppOfTheDayTexture));
+		Btn("AppOfDay", home, h.callAppOfDay);
+		// The app of the day's picture, beside the home button (inside it, its Start would add a second Clicked to
+		// that button): its clicks, and the home button's, reach AppOfTheDayU5.Clicked.
+		Go("AppTexture", home, true, typeof(AdvancedButton), typeof(AppOfTheDayTexture));
 		// Developer buttons, removed by HomeManager.Awake.
 		h.TestButtons = new[] {
 			Btn("ResetTuto", home, h.ResetTuto).gameObject, Btn("FinishTutoBonus", home, h.FinishTutoBonus).gameObject,
@@ -62,11 +63,12 @@ public static partial class Scenes
 		SoundClick();
 		h.BBMat = Mats("BB", 3);
 		h.HatMat = Mats("Hat", 2);
+		// Just off screen, inside x = ±50, past which BouncingBB removes a walker (it aims 100 units on).
 		h.LeftSpawn = Go("LeftSpawn", null, true).transform;
-		h.LeftSpawn.position = new Vector3(-50, 0, 0);
+		h.LeftSpawn.position = new Vector3(-45, 0, 0);
 		h.LeftSpawn.rotation = Quaternion.Euler(0, 90, 0);
 		h.RightSpawn = Go("RightSpawn", null, true).transform;
-		h.RightSpawn.position = new Vector3(50, 0, 0);
+		h.RightSpawn.position = new Vector3(45, 0, 0);
 		h.RightSpawn.rotation = Quaternion.Euler(0, -90, 0);
 
 		Transform prefabs = Go("Prefabs", null, false).transform;

@@ -256,7 +256,9 @@ public static partial class Scenes
 
 		LevelsManager();
 
+		// The splash sits under the kept root: it fades out over the loaded scene, then destroys itself.
 		RectTransform c = Canvas("Splash");
+		c.SetParent(m, false);
 		MagmaLoading ml = c.gameObject.Add<MagmaLoading>();
 		ml.displayIntroSceneAfterXLaunch = 1;
 		ml.back = Go("Back", c).Add<RawImage>();

@@ -25,12 +25,17 @@ namespace UnityEngine
 		public int pixelWidth { get { return (int)pixelRect.width; } }
 		public int pixelHeight { get { return (int)pixelRect.height; } }
 
+		// Every camera made, in creation order, so that main and allCameras need not search every object.
+		static readonly List<Camera> s_All = new List<Camera>();
+		public Camera() { s_All.Add(this); }
+
 		// The first enabled camera on an active object tagged MainCamera.
 		public static Camera main
 		{
 			get
 			{
-				foreach (Camera c in Object.FindObjectsOfType<Camera>())
+				s_All.RemoveAll(c => c.m_Destroyed);
+				foreach (Camera c in s_All)
 					if (c.enabled && c.gameObject.activeInHierarchy && c.gameObject.CompareTag("MainCamera")) return c;
 				return null;
 			}
@@ -41,12 +46,13 @@ namespace UnityEngine
 			get
 			{
 				List<Camera> list = new List<Camera>();
-				foreach (Camera c in Object.FindObjectsOfType<Camera>()) if (c.enabled && c.gameObject.activeInHierarchy) list.Add(c);
+				s_All.RemoveAll(c => c.m_Destroyed);
+				foreach (Camera c in s_All) if (c.enabled && c.gameObject.activeInHierarchy) list.Add(c);
 				return list.ToArray();
 			}
 		}
 
-		internal static void ResetStatics() { } // no static state: cameras are found in the scene
+		internal static void ResetStatics() { s_All.Clear(); }
 
 		float HalfHeight(float z) { return orthographic ? orthographicSize : MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; }
 

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine (UnityEngine): immediate-mode GUI (IMGUI). Nothing is drawn; the texts of
-// labels, boxes and buttons drawn in a frame's OnGUI are recorded in EngineHost.GuiLabels.
+// labels, boxes and buttons drawn in a frame's OnGUI are recorded in EngineHost.GuiLabels, and each texture
+// drawn as "texture", its rectangle and GUI.color.
 namespace UnityEngine
 {
 	public static class GUI
@@ -20,7 +21,7 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { EngineHost.GuiLabels.Add(text); }
 		public static void Box(Rect position, string text) { EngineHost.GuiLabels.Add(text); }
 		public static bool Button(Rect position, string text) { EngineHost.GuiLabels.Add(text); return false; } // no IMGUI clicks here
-		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image) { EngineHost.GuiLabels.Add("texture " + position + " " + color); }
 	}
 
 	public sealed class GUISkin : ScriptableObject { }
