@@ -121,13 +121,13 @@ public static partial class Scenes
 		if (type == W.EmptyBegin || type == W.EmptyEnd)
 			return b;
 		for (int i = 0; i < 20; i++)
-			Go("Point" + i, decor, new Vector3(-14 + 10 * (i % 4), 8 - 5 * (i / 4), 0), typeof(LevelSelectorPoint));
+			Go("Point" + i, decor, new Vector3(-14 + 10 * (i % 4), 10 - 5 * (i / 4), 0), typeof(LevelSelectorPoint));
 		// What a bubble touches right of the cubes: water, sand, a tree and a barrel.
-		Solid("Water", decor, new Vector3(23, -12, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorSplash>().splash = Go("Splash", prefabs);
+		Solid("Water", decor, new Vector3(23, -7.5f, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorSplash>().splash = Go("Splash", prefabs);
 		decor.Find("Water").GetComponent<LevelSelectorSplash>().plouf = Snd("plouf");
-		Solid("Sand", decor, new Vector3(23, -7, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorDust>().dust = Go("Dust", prefabs);
-		Solid("Tree", decor, new Vector3(23, 8, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorGreen>().shake = Go("Shake", prefabs);
-		Solid("Barrel", decor, new Vector3(23, 3, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorExplosion>().explosion = Go("Explosion", prefabs);
+		Solid("Sand", decor, new Vector3(23, -2.5f, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorDust>().dust = Go("Dust", prefabs);
+		Solid("Tree", decor, new Vector3(23, 7.5f, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorGreen>().shake = Go("Shake", prefabs);
+		Solid("Barrel", decor, new Vector3(23, 2.5f, 0), new Vector3(1.5f, 1.5f, 1.5f), 0f, true).Add<LevelSelectorExplosion>().explosion = Go("Explosion", prefabs);
 		return b;
 	}
 }

@@ -60,6 +60,8 @@ public class HomeTests
 		float x = bb.transform.position.x;
 		Program.Run(0.5f);
 		Assert.True(bb.isFromLeft ? bb.transform.position.x > x : bb.transform.position.x < x);
+		Program.Run(25f);
+		Assert.True(bb == null);
 		Assert.Equal("Loading,SceneCutsceneScaffold", Loads(() => TestGame.Do("click Play")));
 		Assert.Same(kept, BBPlayerPref.Instance);
 	}

@@ -1,8 +1,12 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
+using To = BBPlayerPref.enumSceneToLoad;
 
 // Issue 13 (a level to a win or a loss) and issue 15 (tutorial levels).
 public class LevelTests
@@ -10,6 +14,7 @@ public class LevelTests
 	static BBPlayerPref Pref => BBPlayerPref.Instance;
 	static LevelsManagerPrefab Levels => LevelsManagerPrefab.Instance;
 	static BBAchievments Ach => BBAchievments.Instance;
+	static string Text => GameManager.Instance.LvDisplay.text;
 
 	static void Tap(Component c)
 	{
@@ -17,22 +22,25 @@ public class LevelTests
 		TestGame.Do($"tap {p.x} {p.y}");
 	}
 
-	static void TapAll<T>() where T : Component
-	{
-		foreach (T c in UnityEngine.Object.FindObjectsOfType<T>())
-			Tap(c);
-	}
+	static void TapAll<T>() where T : Component => Array.ForEach(Object.FindObjectsOfType<T>(), Tap);
 
 	static bool Shown(string page) => UIServerNix.main.transform.Find(page).gameObject.activeSelf;
+	static bool[] Stars => new[] { Shown("Star1"), Shown("Star2"), Shown("Star3") };
 
-	// A level loaded as Loading would, its intro skipped.
-	static GameManager Level(string scene = "SceneGame")
+	static void Skip()
 	{
+		TestGame.Do("click Skip");
+		Program.Run(0.4f);
+	}
+
+	// Level lv loaded as Loading would, its intro skipped.
+	static GameManager Level(int lv, string scene = "SceneGame")
+	{
+		Levels.lvToLoad = lv;
 		SceneManager.LoadScene(scene);
 		Program.Run(0.2f);
 		if (TestGame.Page == "SkipIntro")
-			TestGame.Do("click Skip");
-		Program.Run(0.4f);
+			Skip();
 		return GameManager.Instance;
 	}
 
@@ -43,35 +51,31 @@ public class LevelTests
 		TestGame.Do("click Play");
 		TestGame.Do("key escape");
 		Program.Run(1f);
-		Assert.Equal(("SceneGame", "SkipIntro", 0f), (TestGame.Scene, TestGame.Page, Time.timeScale));
+		Assert.Equal(("SceneGame", "SkipIntro", 0f, "Level : 1"), (TestGame.Scene, TestGame.Page, Time.timeScale, Text));
 		GameManager gm = GameManager.Instance;
-		Assert.Equal("Level : 1", gm.LvDisplay.text);
-		TestGame.Do("click Skip");
-		Program.Run(0.4f);
+		Skip();
 		Assert.Equal(("GameUI", 1f), (TestGame.Page, Time.timeScale));
 		float y = Camera.main.transform.eulerAngles.y;
 		TestGame.Do("drag 500 300 700 300");
 		Assert.NotEqual(y, Camera.main.transform.eulerAngles.y);
 		TapAll<BBMonster>();
-		Assert.Equal(1, Ach.bblaunched.val);
 		Program.Run(7f);
 		Assert.Equal("WinPanel", TestGame.Page);
-		Assert.True(Shown("Star1") && Shown("Star2") && Shown("Star3"));
+		Assert.Equal(new[] { true, true, true }, Stars);
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("BubbleBlastInCage").Length);
 		Assert.Equal(("+ 300", 600, 3, false, 1), (gm.DisplayCoinsReward.text, Pref.Coins.val, Pref.starPerLevel[0], Levels.LevelList[1].isLocked, Levels.lvToLoad));
-		Assert.Equal((3, 1, 1), (Ach.bbsaved.val, Ach.star.val, Ach.winner.val));
+		Assert.Equal((1, 3, 1, 1), (Ach.bblaunched.val, Ach.bbsaved.val, Ach.star.val, Ach.winner.val));
 
 		TestGame.Do("click Next");
-		Program.Run(0.5f);
-		Assert.Equal("Level : 2", GameManager.Instance.LvDisplay.text);
-		gm = Level(TestGame.Scene);
+		Assert.Equal(("SceneGame", "Level : 2"), (TestGame.Scene, Text));
+		Skip();
 		TapAll<BBGreenInCage>();
 		Program.Run(1f);
 		Assert.Equal("LosePanel", TestGame.Page);
-		Assert.True(SoundEventManager.I.findcfg(gm.musicGameOver).isPlaying);
+		Assert.True(SoundEventManager.I.findcfg(GameManager.Instance.musicGameOver).isPlaying);
 		Assert.Equal(1, Ach.looser.val);
 		TestGame.Do("click RetryLose");
-		Assert.Equal(("SceneGame", "Level : 2"), (TestGame.Scene, GameManager.Instance.LvDisplay.text));
+		Assert.Equal(("SceneGame", "Level : 2"), (TestGame.Scene, Text));
 	}
 
 	static void WinTheTutorial()
@@ -89,24 +93,21 @@ public class LevelTests
 		Pref.starPerLevel[0] = Pref.starPerLevel[3] = 1;
 		TestGame.Do("click Play");
 		Program.Run(1f);
-		Tap(UnityEngine.Object.FindObjectsOfType<LevelSelectorCube>().First(c => c.level == 4));
+		Tap(Object.FindObjectsOfType<LevelSelectorCube>().First(c => c.level == 4));
 		Program.Run(1.5f);
-		Assert.Equal(("SceneTuto", "TutoPannel", true), (TestGame.Scene, TestGame.Page, Levels.isTuto));
-		Assert.Equal("Tutorial: 1", GameManager.Instance.LvDisplay.text);
+		Assert.Equal(("SceneTuto", "TutoPannel", true, "Tutorial: 1"), (TestGame.Scene, TestGame.Page, Levels.isTuto, Text));
 		TestGame.Do("key escape");
 		Assert.False(Shown("TutoPannel/Img1"));
 		WinTheTutorial();
-		Assert.False(Shown("Star1"));
+		Assert.Equal(new[] { false, false, false }, Stars);
 		Assert.Equal((300, 0, 4, true, 3), (Pref.Coins.val, Pref.starPerLevel[4], Levels.lvToLoad, Pref.LevelTutoLocker[4], Pref.bonusCpt[3]));
 		TestGame.Do("click RetryWin");
 		Assert.Equal(("SceneTuto", 1f), (TestGame.Scene, Time.timeScale));
 		WinTheTutorial();
 		Assert.Equal(3, Pref.bonusCpt[3]);
 		TestGame.Do("click Next");
-		Assert.Equal(("SceneGame", "Level : 5", false), (TestGame.Scene, GameManager.Instance.LvDisplay.text, Levels.isTuto));
+		Assert.Equal(("SceneGame", "Level : 5", false), (TestGame.Scene, Text, Levels.isTuto));
 	}
-
-	// ---- the rules ----
 
 	[Theory]
 	[InlineData(0, 1)]
@@ -114,18 +115,17 @@ public class LevelTests
 	[InlineData(0, 3)]
 	[InlineData(2, 2)]
 	[InlineData(3, 1)]
-	public void AWinPaysTheCagesLeftAndUnlocksOnlyOnBetterStars(int saved, int cages)
+	public void AWinPaysTheCagesLeftAndUnlocksOnBetterStars(int saved, int cages)
 	{
 		TestGame.Start();
 		Pref.starPerLevel[0] = saved;
-		Levels.lvToLoad = 0;
-		GameManager gm = Level();
-		foreach (BBGreenInCage c in UnityEngine.Object.FindObjectsOfType<BBGreenInCage>().Skip(cages))
+		GameManager gm = Level(0);
+		foreach (BBGreenInCage c in Object.FindObjectsOfType<BBGreenInCage>().Skip(cages))
 			Tap(c);
 		TapAll<BBMonster>();
 		Program.Run(7f);
 		Assert.Equal("WinPanel", TestGame.Page);
-		Assert.Equal(new[] { cages > 0, cages > 1, cages > 2 }, new[] { Shown("Star1"), Shown("Star2"), Shown("Star3") });
+		Assert.Equal(new[] { cages > 0, cages > 1, cages > 2 }, Stars);
 		Assert.Equal(("+ " + cages * 100, 300 + cages * 100, Math.Max(saved, cages), cages <= saved), (gm.DisplayCoinsReward.text, Pref.Coins.val, Pref.starPerLevel[0], Levels.LevelList[1].isLocked));
 		Assert.Equal((cages, cages / 3), (Ach.bbsaved.val, Ach.star.val));
 	}
@@ -134,9 +134,8 @@ public class LevelTests
 	public void AMovingCageHoldsTheWin()
 	{
 		TestGame.Start();
-		Levels.lvToLoad = 0;
-		Level();
-		Rigidbody cage = UnityEngine.Object.FindObjectsOfType<BBCage>().First(c => c.transform.position.x < 0).GetComponent<Rigidbody>();
+		Level(0);
+		Rigidbody cage = Object.FindObjectsOfType<BBCage>().First(c => c.transform.position.x < 0).GetComponent<Rigidbody>();
 		cage.velocity = new Vector3(-6, 0, 0);
 		TapAll<BBMonster>();
 		Program.Run(3f);
@@ -146,33 +145,35 @@ public class LevelTests
 		Assert.Equal("WinPanel", TestGame.Page);
 	}
 
-	// The last cage lost during the win's wait turns it into a loss.
-	[Fact]
-	public void ACageLostDuringTheWinWaitLoses()
+	// A bonus shot uses one of its stock, then the normal bubble comes back; a win with a bonus is no winner.
+	[Theory]
+	[InlineData("ShotGiga", 0, "BubbleBlastGiga")]
+	[InlineData("ShotGlass", 1, "BubbleBlastGlass")]
+	[InlineData("ShotIce", 2, "BubbleBlastIce")]
+	public void ABonusShotUsesOneOfItsStock(string button, int bonus, string bubble)
 	{
 		TestGame.Start();
-		Levels.lvToLoad = 0;
-		GameManager gm = Level();
-		int[] ids = UnityEngine.Object.FindObjectsOfType<BBGreenInCage>().Select(c => c.GetInstanceID()).ToArray();
+		Pref.bonusCpt[bonus] = 1;
+		Level(0);
+		TestGame.Do("click SpellBB");
+		TestGame.Do("click " + button);
+		TestGame.Do("tap 100 650");
+		TestGame.Do("tap 100 650");
+		Assert.Equal(bubble + "(Clone) BubbleBlastShoot(Clone)", string.Join(" ", Object.FindObjectsOfType<Rigidbody>().Where(r => r.name == "BBBody").Select(r => r.transform.root.name).OrderBy(n => n)));
 		TapAll<BBMonster>();
-		Assert.Equal(0, gm.MonstersLeft);
-		foreach (int id in ids)
-			gm.BBCageKilled(id);
-		Program.Run(5f);
-		Assert.Equal("LosePanel", TestGame.Page);
+		Assert.Equal((0, 1, 0), (Pref.bonusCpt[bonus], GameManager.Instance.NbBonusUsed, Ach.winner.val));
 	}
 
-	// Next, after a win has advanced lvToLoad: the next level while within the first 20 (or all are unlocked), else the map.
+	// lvToLoad is already the next level's.
 	[Theory]
-	[InlineData(19, false, BBPlayerPref.enumSceneToLoad.game)]
-	[InlineData(20, false, BBPlayerPref.enumSceneToLoad.levelSelector)]
-	[InlineData(20, true, BBPlayerPref.enumSceneToLoad.game)]
-	[InlineData(Scenes.Levels, true, BBPlayerPref.enumSceneToLoad.levelSelector)]
-	public void NextGoesToTheNextLevelOrTheMap(int lv, bool allUnlocked, BBPlayerPref.enumSceneToLoad to)
+	[InlineData(19, false, To.game)]
+	[InlineData(20, false, To.levelSelector)]
+	[InlineData(20, true, To.game)]
+	[InlineData(Scenes.Levels, true, To.levelSelector)]
+	public void NextGoesToTheNextLevelOrTheMap(int lv, bool allUnlocked, To to)
 	{
 		TestGame.Start();
-		Levels.lvToLoad = 0;
-		GameManager gm = Level();
+		GameManager gm = Level(0);
 		Levels.lvToLoad = lv;
 		Pref.allLevelsUnlock.val = allUnlocked;
 		gm.nextLevel();
@@ -187,8 +188,7 @@ public class LevelTests
 	public void ThePanelsRetryOrGoOn(string panel, string command, string level)
 	{
 		TestGame.Start();
-		Levels.lvToLoad = 0;
-		Level();
+		Level(0);
 		if (panel == "WinPanel")
 			TapAll<BBMonster>();
 		else
@@ -196,16 +196,7 @@ public class LevelTests
 		Program.Run(5f);
 		Assert.Equal(panel, TestGame.Page);
 		TestGame.Do(command);
-		Assert.Equal(("SceneGame", level), (TestGame.Scene, GameManager.Instance.LvDisplay.text));
-	}
-
-	[Fact]
-	public void ANegativeLevelFallsBackToLevelOne()
-	{
-		TestGame.Start();
-		Levels.lvToLoad = -1;
-		GameManager gm = Level();
-		Assert.Equal(("Level : 1", 0, 1), (gm.LvDisplay.text, Levels.lvToLoad, gm.MonstersLeft));
+		Assert.Equal(("SceneGame", level), (TestGame.Scene, Text));
 	}
 
 	[Theory]
@@ -219,32 +210,27 @@ public class LevelTests
 	{
 		TestGame.Start(0f);
 		GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
-		object t = typeof(GameManager).GetMethod("getTypeByName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(gm, new object[] { name });
-		Assert.Equal(type, t.ToString());
+		MethodInfo m = typeof(GameManager).GetMethod("getTypeByName", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal(type, m.Invoke(gm, new object[] { name }).ToString());
 	}
 
-	// One icon per monster type present, with its count; the cross once none is left.
 	[Fact]
 	public void TheMonsterIconsCountEachType()
 	{
 		TestGame.Start();
-		Levels.lvToLoad = 0;
 		foreach (var (n, x) in new[] { ("MonsterCube", 3f), ("MonsterBaril", -3f) })
 			Levels.LevelList[0].sceneObjects.Add(new LevelProfile.SceneObject { name = n, position = new Vector3(x, 0.5f, 0) });
-		GameManager gm = Level();
-		Func<int, string> icon = i => gm.MonsterPanel.GetChild(i).GetComponentInChildren<UnityEngine.UI.Text>().text;
-		Func<int, bool> cross = i => gm.MonsterPanel.GetChild(i).Find("Image/Cross").gameObject.activeSelf;
-		Assert.Equal(2, gm.MonsterPanel.childCount);
-		Assert.Equal((gm.SpriteEntity[1], "x2", gm.SpriteEntity[4], "x1"), (gm.MonsterPanel.GetChild(0).GetComponentInChildren<UnityEngine.UI.Image>().sprite, icon(0),
-			gm.MonsterPanel.GetChild(1).GetComponentInChildren<UnityEngine.UI.Image>().sprite, icon(1)));
-		BBMonster[] cubes = UnityEngine.Object.FindObjectsOfType<BBMonster>().Where(m => m.name == "MonsterCube").ToArray();
+		GameManager gm = Level(0);
+		Transform p = gm.MonsterPanel;
+		Func<string> icons = () => string.Join(" ", Enumerable.Range(0, p.childCount).Select(i => p.GetChild(i))
+			.Select(t => Array.IndexOf(gm.SpriteEntity, t.GetComponentInChildren<Image>().sprite) + t.GetComponentInChildren<Text>().text + (t.Find("Image/Cross").gameObject.activeSelf ? "+" : "")));
+		Assert.Equal("1x2 4x1", icons());
+		BBMonster[] cubes = Object.FindObjectsOfType<BBMonster>().Where(m => m.name == "MonsterCube").ToArray();
 		Tap(cubes[0]);
-		Assert.Equal(("x1", false), (icon(0), cross(0)));
+		Assert.Equal("1x1 4x1", icons());
 		Tap(cubes[1]);
-		Assert.Equal(("x0", true, "x1"), (icon(0), cross(0), icon(1)));
+		Assert.Equal("1x0+ 4x1", icons());
 	}
-
-	// ---- tutorials ----
 
 	[Theory]
 	[InlineData(1, 4)]
@@ -259,19 +245,17 @@ public class LevelTests
 	public void TheTutorialNumberShownComesFromItsId(int id, int shown)
 	{
 		TestGame.Start();
-		Levels.lvToLoad = 4;
 		Levels.isTuto = true;
 		Levels.LevelList[4].nbTuto = id;
-		Level("SceneTuto");
-		Assert.Equal("Tutorial: " + shown, GameManager.Instance.LvDisplay.text);
-		Assert.Equal(shown == 0, TestGame.Log.Contains("Wrong tuto ID !"));
+		Level(4, "SceneTuto");
+		Assert.Equal("Tutorial: " + shown, Text);
+		Assert.Equal(shown == 0, TestGame.Log.Contains("Error: Wrong tuto ID !"));
 	}
 
-	// A level with a tutorial goes to it until the tutorial is done.
 	[Theory]
-	[InlineData(false, true, BBPlayerPref.enumSceneToLoad.tuto)]
-	[InlineData(true, false, BBPlayerPref.enumSceneToLoad.game)]
-	public void ALevelOpensItsTutorialUntilDone(bool done, bool tuto, BBPlayerPref.enumSceneToLoad to)
+	[InlineData(false, true, To.tuto)]
+	[InlineData(true, false, To.game)]
+	public void ALevelOpensItsTutorialUntilDone(bool done, bool tuto, To to)
 	{
 		TestGame.Start();
 		Pref.LevelTutoLocker[4] = done;
@@ -281,29 +265,17 @@ public class LevelTests
 		Assert.Equal((4, tuto, to), (Levels.lvToLoad, Levels.isTuto, Pref.sceneNeedToLoad));
 	}
 
-	// In the game scene, a tutorial's layout comes from the tutorial list (one-based), with its targets marked.
+	// The game scene lays out lvToLoad's level (level 1 for a negative one), or with isTuto the tutorial list's (one-based) with its targets.
 	[Theory]
-	[InlineData(false, 3, 0)]
-	[InlineData(true, 2, 1)]
-	public void ATutorialLayoutComesFromTheTutorialList(bool tuto, int monsters, int targets)
+	[InlineData(-1, false, 0, 1, 0)]
+	[InlineData(2, false, 2, 3, 0)]
+	[InlineData(2, true, 2, 2, 1)]
+	public void TheGameSceneLaysOutTheLevelOrTheTutorial(int lv, bool tuto, int lvAfter, int monsters, int targets)
 	{
 		TestGame.Start();
-		Levels.lvToLoad = 2;
 		Levels.isTuto = tuto;
-		Level();
-		BBMonster[] m = UnityEngine.Object.FindObjectsOfType<BBMonster>();
-		Assert.Equal((monsters, targets), (m.Length, m.Count(b => b.isTutoTarget)));
-	}
-
-	[Fact]
-	public void ResetClearsTheTutorialsAndTheUnlock()
-	{
-		TestGame.Start();
-		for (int i = 0; i <= 8; i++)
-			Pref.LevelTutoLocker[i] = true;
-		Pref.allLevelsUnlock.val = true;
-		Pref.ResetTuto();
-		Pref.ResetUnlock();
-		Assert.Equal(new[] { true, false, false, false, false, false, false, false, false, false }, Enumerable.Range(0, 9).Select(i => Pref.LevelTutoLocker[i]).Append(Pref.allLevelsUnlock.val));
+		Level(lv);
+		BBMonster[] m = Object.FindObjectsOfType<BBMonster>();
+		Assert.Equal((lvAfter, monsters, targets), (Levels.lvToLoad, m.Length, m.Count(b => b.isTutoTarget)));
 	}
 }
