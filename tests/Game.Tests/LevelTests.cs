@@ -161,7 +161,7 @@ public class LevelTests
 		TestGame.Do("tap 100 650");
 		Assert.Equal(bubble + "(Clone) BubbleBlastShoot(Clone)", string.Join(" ", Object.FindObjectsOfType<Rigidbody>().Where(r => r.name == "BBBody").Select(r => r.transform.root.name).OrderBy(n => n)));
 		TapAll<BBMonster>();
-		Assert.Equal((0, 1, 0), (Pref.bonusCpt[bonus], GameManager.Instance.NbBonusUsed, Ach.winner.val));
+		Assert.Equal((0, 0, 1, 0), (GameManager.Instance.MonstersLeft, Pref.bonusCpt[bonus], GameManager.Instance.NbBonusUsed, Ach.winner.val));
 	}
 
 	// lvToLoad is already the next level's.
