@@ -12,10 +12,14 @@ using System.Xml.Serialization;
 /// </summary>
 public class LevelSelectorManager : MonoBehaviour{
 	/// <summary>
-	/// World index from a level: (StartLv - 1) / 20 + 1, e.g. StartLv 45 gives world 3; index 0 is
-	/// the empty start block.
+	/// World index from a zero-based level: StartLv / 20 + 1, e.g. StartLv 45 gives world 3; index 0 is
+	/// the empty start block. With every level starred, StartLv is the level count: its last level's world.
 	/// </summary>
 	private const int LvPerWorld = 20;
+
+	private int StartWorld{
+		get{return Mathf.Min(StartLv, LevelsManagerPrefab.Instance.LevelList.Count - 1) / LvPerWorld + 1;}
+	}
 
 	public enum enumLevelSelectorWorldType{
 		None,
@@ -122,7 +126,7 @@ public class LevelSelectorManager : MonoBehaviour{
 
 	private Vector3 DecalWorlds()
 	{
-		int tmpCursor = (StartLv - 1) / LvPerWorld + 1;
+		int tmpCursor = StartWorld;
 		scrollView.enabled = false;
 
 		reperes = map [tmpCursor].reperes;
@@ -132,7 +136,7 @@ public class LevelSelectorManager : MonoBehaviour{
 
 	private Vector3 DecalContent()
 	{
-		int tmpCursor = (StartLv - 1) / LvPerWorld + 1;
+		int tmpCursor = StartWorld;
 		scrollView.enabled = false;
 
 		reperes = map [tmpCursor].reperes;
@@ -141,7 +145,7 @@ public class LevelSelectorManager : MonoBehaviour{
 	}
 
 	private float MiddleMap(){
-		int tmpCursor = (StartLv - 1) / LvPerWorld + 1;
+		int tmpCursor = StartWorld;
 		reperes = map [tmpCursor].reperes;
 		if (reperes.Length > 0) {
 			return Vector3.Distance (new Vector3 (reperes [0].transform.position.x, 0, 0), new Vector3 (reperes [1].transform.position.x, 0, 0)) / 2;
@@ -184,7 +188,7 @@ public class LevelSelectorManager : MonoBehaviour{
 		SetParents ();
 
 		initContentPos = content.position;
-        int tmpCursor = (StartLv - 1) / LvPerWorld + 1;
+        int tmpCursor = StartWorld;
         reperes = map [tmpCursor].reperes;
 		// The block must have at least one repere; Update also reads reperes 1 and 2.
 		reperePos = reperes [0].transform.position;
@@ -259,7 +263,7 @@ public class LevelSelectorManager : MonoBehaviour{
 			if (needReposY) {
 				botTarget.transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (world2Down.x, 0, Vector3.Distance(Camera.main.transform.position, reperes [2].transform.position)));
 
-				int tmpCursor = (StartLv - 1) / LvPerWorld + 1;
+				int tmpCursor = StartWorld;
 				if (botTarget.transform.parent != map [tmpCursor].transform) {
 					botTarget.transform.SetParent (map [tmpCursor].transform);
 				}

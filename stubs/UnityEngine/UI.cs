@@ -99,6 +99,9 @@ namespace UnityEngine.UI
 		public float value { get { return v; } set { float n = Mathf.Clamp(value, minValue, maxValue); if (n == v) return; v = n; onValueChanged.Invoke(n); } }
 	}
 
+	// While enabled, a press on no other canvas's graphic that moves past the drag threshold (10 px) drags content
+	// with the pointer, on the plane of content seen by the main camera, along the allowed axes; after release,
+	// with inertia on, content goes on at the drag's velocity, which decelerates (rate 0.135 a second).
 	public class ScrollRect : UIBehaviour
 	{
 		public RectTransform content { get; set; }
@@ -107,6 +110,52 @@ namespace UnityEngine.UI
 		public bool inertia { get; set; } = true;
 		public Vector2 velocity { get; set; }
 		public void StopMovement() { velocity = Vector2.zero; }
+
+		bool pressed, dragging;
+		Vector2 press;
+		Vector3 contentStart;
+
+		Vector3 OnContentPlane(Vector2 p)
+		{
+			Transform cam = Camera.main.transform;
+			return Camera.main.ScreenToWorldPoint(new Vector3(p.x, p.y, Vector3.Dot(contentStart - cam.position, cam.forward)));
+		}
+
+		void LateUpdate()
+		{
+			Vector2 p = Input.mousePosition;
+			if (Input.GetMouseButtonDown(0))
+			{
+				List<RaycastResult> hits = new List<RaycastResult>();
+				foreach (BaseRaycaster r in FindObjectsOfType<BaseRaycaster>())
+					if (r.isActiveAndEnabled)
+						r.Raycast(new PointerEventData(null) { position = p }, hits);
+				pressed = content != null && hits.TrueForAll(h => h.gameObject.GetComponentInParent<ScrollRect>() == this);
+				dragging = false;
+				press = p;
+				contentStart = pressed ? content.position : Vector3.zero;
+			}
+			if (pressed && Input.GetMouseButton(0))
+			{
+				dragging |= (p - press).magnitude > 10f;
+				if (!dragging)
+					return;
+				Vector3 d = OnContentPlane(p) - OnContentPlane(press);
+				Vector3 target = contentStart + new Vector3(horizontal ? d.x : 0f, vertical ? d.y : 0f, 0f);
+				if (Time.deltaTime > 0f)
+					velocity = (Vector2)(target - content.position) / Time.deltaTime;
+				content.position = target;
+				return;
+			}
+			pressed = dragging = false;
+			if (!inertia || content == null || velocity.magnitude < 1f)
+				velocity = Vector2.zero;
+			else
+			{
+				content.position += (Vector3)(velocity * Time.deltaTime);
+				velocity *= (float)Math.Pow(0.135, Time.deltaTime);
+			}
+		}
 	}
 
 	public abstract class LayoutGroup : UIBehaviour

@@ -88,7 +88,7 @@ public class LevelMapTests
 	// The map opens on the world of StartLv, the first level without stars (or the level count).
 	[Theory]
 	[InlineData(1, 1)]
-	[InlineData(21, 2)]
+	[InlineData(20, 2)] // a world's first level
 	[InlineData(45, 3)]
 	[InlineData(-1, 10)] // all levels: StartLv is the level count
 	public void MapOpensOnTheWorldOfTheFirstLevelWithoutStars(int starred, int world)
@@ -99,6 +99,25 @@ public class LevelMapTests
 		Transform b = lm.map[world].transform;
 		Assert.InRange(Camera.main.transform.position.x, b.Find("Left").position.x, b.Find("Right").position.x);
 		Assert.True(b.GetChild(1).gameObject.activeSelf);
+	}
+
+	// A drag moves the map with the pointer, and on a little after release; a tap then opens a cube of the world reached.
+	[Fact]
+	public void DragScrollsToAnotherWorld()
+	{
+		LevelSelectorManager lm = Map(false, Enumerable.Repeat(1, 22).ToArray());
+		Vector3 start = lm.content.position;
+		Assert.True(OnScreen(Cube(1)).x < 0);
+		Program.Command("drag", "200", "360", "900", "360");
+		Vector3 dragged = lm.content.position;
+		Assert.Equal((start.y, start.z), (dragged.y, dragged.z));
+		Assert.True(dragged.x > start.x);
+		Program.Run(0.6f);
+		Assert.True(lm.content.position.x > dragged.x);
+		Assert.Equal(0, Bubbles);
+		Tap(OnScreen(Cube(1)));
+		Program.Run(2f);
+		Assert.Equal(("SceneGame", 1), (TestGame.Scene, LevelsManagerPrefab.Instance.lvToLoad));
 	}
 
 	// launchLevel: a cutscene first, then a tutorial not yet done, else the game; each through "Loading".
