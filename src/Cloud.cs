@@ -17,7 +17,6 @@ namespace Cloud
 		public abstract void register_onchange(Action onchange);
 
 		private bool changed;
-		private byte[] lastSaved;
 		private PluginScript plugin;
 
 		protected virtual void Start()
@@ -46,28 +45,20 @@ namespace Cloud
 			changed = false;
 			var data = new byte[length()];
 			fill(data, 0);
-			lastSaved = data;
 			if (PluginScript.Instance != null)
 				PluginScript.Instance.saveDataForCloud(data);
 		}
 
 		void onData(byte[] data)
 		{
-			sync(data, 0, data.Length, new DataVersion(lastSaved));
+			sync(data, 0, data.Length, new DataVersion());
 		}
 	}
 
 	/// <summary>
-	/// The version of a record that incoming cloud data replaces: the bytes this device last
-	/// saved (null when it has saved none yet).
+	/// The version of a record that incoming cloud data replaces.
 	/// </summary>
 	public class DataVersion
 	{
-		public readonly byte[] data;
-
-		public DataVersion(byte[] data)
-		{
-			this.data = data;
-		}
 	}
 }

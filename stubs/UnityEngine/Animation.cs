@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public float length { get; set; } // settable here: a blank clip has no curves to measure
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
 		public AnimationClip() { }
 	}
 
@@ -22,14 +21,12 @@ namespace UnityEngine
 		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
 		public WrapMode wrapMode { get; set; }
-		public float weight { get; set; } = 1f;
 		public float length { get { return clip != null ? clip.length : 0f; } }
 
 		void Fold() { baseTime = time; baseClock = Time.time; }
 		public float time { get { return on ? baseTime + (Time.time - baseClock) * spd : baseTime; } set { baseTime = value; baseClock = Time.time; } }
 		public float speed { get { return spd; } set { Fold(); spd = value; } }
 		public bool enabled { get { return on; } set { Fold(); on = value; } }
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 
 		WrapMode Mode
 		{
@@ -69,7 +66,6 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
-		public int GetClipCount() { return states.Count; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -82,7 +78,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return isActiveAndEnabled && states.Exists(s => s.Playing); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return isActiveAndEnabled && s != null && s.Playing; }
 
 		// Stops the other states; the named one starts from its beginning unless it is already playing.
 		public bool Play(string animation)

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 
 		[NonSerialized] bool playing, paused;
@@ -62,13 +61,8 @@ namespace UnityEngine
 			if (!isActiveAndEnabled) return;
 			playing = true; paused = false; start = Now + delay - stopped / Mathf.Max(Mathf.Abs(pitch), 1e-6f); stopped = 0f; // starts at a time set before
 		}
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-		{
-			if (clip != null && isActiveAndEnabled) shots.Add(Now + clip.length / Mathf.Max(Mathf.Abs(pitch), 1e-6f));
-		}
 		public void Stop() { playing = paused = false; stopped = 0f; shots.Clear(); }
 		public void Pause() { if (playing && !paused) { paused = true; pausedAt = Now; } }
-		public void UnPause() { if (paused) { paused = false; start += Now - pausedAt; } }
 
 		void OnEnable() { if (playOnAwake && clip != null) Play(); }
 		void OnDisable() { Stop(); }

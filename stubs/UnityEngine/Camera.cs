@@ -13,13 +13,11 @@ namespace UnityEngine
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float depth { get; set; }
-		public Color backgroundColor { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f); // viewport part of the screen
 
 		float setAspect;
 		public float aspect { get { return setAspect > 0f ? setAspect : (float)pixelWidth / Mathf.Max(1, pixelHeight); } set { setAspect = value; } }
-		public void ResetAspect() { setAspect = 0f; }
 
 		public Rect pixelRect { get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); } }
 		public int pixelWidth { get { return (int)pixelRect.width; } }
@@ -78,18 +76,6 @@ namespace UnityEngine
 		{
 			Vector3 p = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
 			return new Ray(p, orthographic ? transform.rotation * new Vector3(0f, 0f, 1f) : p - transform.position);
-		}
-
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 s = WorldToScreenPoint(position); Rect pr = pixelRect;
-			return new Vector3((s.x - pr.x) / pr.width, (s.y - pr.y) / pr.height, s.z);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			Rect pr = pixelRect;
-			return ScreenToWorldPoint(new Vector3(pr.x + position.x * pr.width, pr.y + position.y * pr.height, position.z));
 		}
 
 		// True when some corner of the box is in front of the camera and the box's screen rectangle meets pixelRect.

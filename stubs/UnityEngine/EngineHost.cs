@@ -23,12 +23,10 @@ namespace UnityEngine
 			Input.Reset();
 			Screen.Reset();
 			Random.Reset();
-			Application.s_OpenedUrls.Clear();
 			PlayerPrefs.Reset();
 			Physics.ResetStatics();
 			Camera.ResetStatics();
 			GUI.ResetStatics();
-			EventSystems.EventSystem.ResetStatics();
 			GuiLabels.Clear();
 			QuitRequested = false;
 		}
@@ -45,11 +43,6 @@ namespace UnityEngine
 
 		// One frame with unscaled dt (Time.deltaTime = dt * timeScale).
 		public static void Frame(float dt = 1f / 30f) => Runtime.Frame(dt);
-		public static void Run(float seconds, float dt = 1f / 30f)
-		{
-			int n = (int)Math.Ceiling(seconds / dt - 1e-4);
-			for (int i = 0; i < n; i++) Frame(dt);
-		}
 
 		public static void SetPointer(Vector2 screenPos, bool pressed) { Input.s_Pointer = screenPos; Input.s_Pressed = pressed; }
 		public static void PressKey(KeyCode key) => Input.s_Queued.Add(key);

@@ -1,13 +1,9 @@
-// Stand-in of the Unity engine (UnityEngine.EventSystems): the event system's pointer data, raycast results
-// and the check whether the pointer is over a UI graphic.
+// Stand-in of the Unity engine (UnityEngine.EventSystems): the event system's pointer data and raycast results.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-	public abstract class UIBehaviour : MonoBehaviour
-	{
-		public virtual bool IsActive() { return isActiveAndEnabled; }
-	}
+	public abstract class UIBehaviour : MonoBehaviour { }
 
 	public class BaseEventData
 	{
@@ -17,7 +13,6 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
 		public Vector2 delta { get; set; }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
@@ -30,7 +25,6 @@ namespace UnityEngine.EventSystems
 		public float index;
 		public int depth;
 		public Vector2 screenPosition;
-		public bool isValid { get { return module != null && gameObject != null; } }
 	}
 
 	public abstract class BaseRaycaster : UIBehaviour
@@ -40,27 +34,12 @@ namespace UnityEngine.EventSystems
 
 	public class EventSystem : UIBehaviour
 	{
-		static EventSystem cur;
-		public static EventSystem current { get { return cur; } set { cur = value; } }
-		internal static void ResetStatics() { cur = null; }
-
-		void OnEnable() { cur = this; }
-		void OnDisable() { if (cur == this) cur = null; }
-
 		// Every active raycaster in the scene, in turn.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
 			raycastResults.Clear();
 			foreach (BaseRaycaster r in Object.FindObjectsOfType<BaseRaycaster>())
 				if (r.isActiveAndEnabled) r.Raycast(eventData, raycastResults);
-		}
-
-		// True when a UI graphic is under the mouse pointer.
-		public bool IsPointerOverGameObject(int pointerId = -1)
-		{
-			List<RaycastResult> hits = new List<RaycastResult>();
-			RaycastAll(new PointerEventData(this) { position = Input.mousePosition }, hits);
-			return hits.Count > 0;
 		}
 	}
 }

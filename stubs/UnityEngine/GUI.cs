@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine (UnityEngine): immediate-mode GUI (IMGUI). Nothing is drawn; the texts of
-// labels, boxes and buttons drawn in a frame's OnGUI are recorded in EngineHost.GuiLabels, and each texture
+// labels drawn in a frame's OnGUI are recorded in EngineHost.GuiLabels, and each texture
 // drawn as "texture", its rectangle and GUI.color.
 namespace UnityEngine
 {
@@ -19,8 +19,6 @@ namespace UnityEngine
 		internal static void BeginFrame() { EngineHost.GuiLabels.Clear(); }
 
 		public static void Label(Rect position, string text) { EngineHost.GuiLabels.Add(text); }
-		public static void Box(Rect position, string text) { EngineHost.GuiLabels.Add(text); }
-		public static bool Button(Rect position, string text) { EngineHost.GuiLabels.Add(text); return false; } // no IMGUI clicks here
 		public static void DrawTexture(Rect position, Texture image) { EngineHost.GuiLabels.Add("texture " + position + " " + color); }
 	}
 

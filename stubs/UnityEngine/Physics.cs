@@ -29,17 +29,16 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		internal Collider other; internal Vector3 relVel;
+		internal Collider other;
 		public Collider collider { get { return other; } }
 		public GameObject gameObject { get { return other != null ? other.gameObject : null; } }
 		public Rigidbody rigidbody { get { return other != null ? other.attachedRigidbody : null; } }
 		public Transform transform { get { Rigidbody rb = rigidbody; return rb != null ? rb.transform : other != null ? other.transform : null; } }
-		public Vector3 relativeVelocity { get { return relVel; } }
 	}
 
 	public class PhysicMaterial : Object
 	{
-		public float bounciness, dynamicFriction = 0.6f, staticFriction = 0.6f;
+		public float bounciness;
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
 	}
@@ -102,16 +101,11 @@ namespace UnityEngine
 			float f = explosionRadius > 0f ? explosionForce * (1f - dist / explosionRadius) : explosionForce;
 			AddForce(d.magnitude > 1e-6f ? d.normalized * f : new Vector3(0f, f, 0f), mode);
 		}
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
 
 	public class ConstantForce : Behaviour
 	{
 		public Vector3 force { get; set; }
-		public Vector3 relativeForce { get; set; }
-		public Vector3 torque { get; set; }
-		public Vector3 relativeTorque { get; set; }
 	}
 
 	public class Collider : Component
@@ -179,7 +173,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
 		internal override void WorldBox(out Vector3 min, out Vector3 max)
 		{
 			Mesh mesh = sharedMesh;
@@ -249,8 +242,7 @@ namespace UnityEngine
 				ConstantForce cf = rb.GetComponent<ConstantForce>();
 				if (cf != null && cf.enabled)
 				{
-					v += (cf.force + rb.transform.TransformDirection(cf.relativeForce)) * (dt / rb.mass);
-					w += (cf.torque + rb.transform.TransformDirection(cf.relativeTorque)) * (dt / rb.mass);
+					v += cf.force * (dt / rb.mass);
 				}
 				v = v * Mathf.Clamp01(1f - rb.drag * dt);
 				w = w * Mathf.Clamp01(1f - rb.angularDrag * dt);
@@ -350,9 +342,7 @@ namespace UnityEngine
 			object arg = other;
 			if (!trigger)
 			{
-				Rigidbody ra = self.attachedRigidbody, rb = other.attachedRigidbody;
-				Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
-				arg = new Collision { other = other, relVel = vb - va };
+				arg = new Collision { other = other };
 			}
 			GameObject go = self.gameObject;
 			GameObject.Dispatch(go, msg, arg);

@@ -24,13 +24,6 @@ namespace UnityEngine
 		internal static int ObjectCount => s_Objects.Count;
 		internal static List<GameObject> CreatedSince(int first) => s_Objects.GetRange(first, s_Objects.Count - first).FindAll(g => !g.m_Destroyed);
 		internal static List<GameObject> AllGameObjects() { List<GameObject> l = new List<GameObject>(); foreach (GameObject g in s_Objects) if (!g.m_Destroyed) l.Add(g); return l; }
-		internal static int RootIndex(Transform t)
-		{
-			int i = 0;
-			foreach (GameObject g in s_Objects)
-				if (!g.m_Destroyed && g.transform.m_Parent == null && g.m_Scene == t.gameObject.m_Scene) { if (g.transform == t) return i; i++; }
-			return 0;
-		}
 
 		internal static List<Object> FindAll(Type type)
 		{

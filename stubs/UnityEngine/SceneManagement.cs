@@ -12,14 +12,7 @@ namespace UnityEngine.SceneManagement
 		public int handle => m_Handle;
 		public int buildIndex => m_Handle >= 0 ? m_Handle : -1;
 		public string name => m_Handle >= 0 && m_Handle < SceneManager.s_Names.Count ? SceneManager.s_Names[m_Handle] : m_Handle == SceneManager.DontDestroyScene ? "DontDestroyOnLoad" : null;
-		public bool isLoaded => IsValid() && (m_Handle == SceneManager.s_Active || m_Handle == SceneManager.DontDestroyScene);
 		public bool IsValid() => m_Handle >= 0 && m_Handle < SceneManager.s_Names.Count || m_Handle == SceneManager.DontDestroyScene;
-		public GameObject[] GetRootGameObjects()
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject g in Runtime.AllGameObjects()) if (g.transform.parent == null && g.m_Scene == m_Handle) l.Add(g);
-			return l.ToArray();
-		}
 		public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
 		public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
 		public override bool Equals(object o) => o is Scene s && s == this;
@@ -35,8 +28,6 @@ namespace UnityEngine.SceneManagement
 		static int s_Pending = -1;
 		static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
 
-		public static int sceneCount => s_Active >= 0 ? 1 : 0;
-		public static int sceneCountInBuildSettings => s_Names.Count;
 		public static Scene GetActiveScene() => new Scene(s_Active);
 
 		public static void LoadScene(string sceneName) => Request(Index(sceneName, true), null);

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float s_Time, s_DeltaTime, s_Unscaled, s_UnscaledDelta, s_LevelLoad;
+		static float s_Time, s_DeltaTime, s_Unscaled, s_LevelLoad;
 		internal static float s_FixedTime;
 		internal static bool s_InFixed;
 		static int s_Frame;
@@ -17,11 +17,8 @@ namespace UnityEngine
 
 		public static float time => s_InFixed ? s_FixedTime : s_Time;
 		public static float deltaTime => s_InFixed ? fixedDeltaTime : s_DeltaTime;
-		public static float unscaledTime => s_Unscaled;
-		public static float unscaledDeltaTime => s_UnscaledDelta;
 		public static float realtimeSinceStartup => s_Unscaled;
 		public static float timeSinceLevelLoad => s_Time - s_LevelLoad;
-		public static float fixedTime => s_FixedTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static int frameCount => s_Frame;
@@ -34,14 +31,14 @@ namespace UnityEngine
 		internal static void BeginFrame(float dt)
 		{
 			s_Frame++;
-			s_UnscaledDelta = dt; s_Unscaled += dt;
+			s_Unscaled += dt;
 			s_DeltaTime = Math.Min(dt, maximumDeltaTime) * s_TimeScale;
 			s_Time += s_DeltaTime;
 		}
 		internal static void LevelLoaded() { s_LevelLoad = s_Time; }
 		internal static void Reset()
 		{
-			s_Time = s_DeltaTime = s_Unscaled = s_UnscaledDelta = s_LevelLoad = s_FixedTime = 0f;
+			s_Time = s_DeltaTime = s_Unscaled = s_LevelLoad = s_FixedTime = 0f;
 			s_Frame = 0; s_TimeScale = 1f; fixedDeltaTime = 0.02f; maximumDeltaTime = 1f / 3f; s_InFixed = false;
 		}
 	}
@@ -60,7 +57,6 @@ namespace UnityEngine
 		internal static bool s_Pressed;
 		internal static int s_TouchCount;
 		static bool s_WasPressed, s_Down, s_Up;
-		static Vector2 s_LastPointer, s_Delta;
 		internal static readonly HashSet<KeyCode> s_Queued = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>(), s_KeysHeld = new HashSet<KeyCode>(), s_KeysUp = new HashSet<KeyCode>();
 
@@ -69,7 +65,6 @@ namespace UnityEngine
 			s_Down = s_Pressed && !s_WasPressed;
 			s_Up = !s_Pressed && s_WasPressed;
 			s_WasPressed = s_Pressed;
-			s_Delta = s_Pointer - s_LastPointer; s_LastPointer = s_Pointer;
 			s_KeysUp.Clear();
 			foreach (KeyCode k in s_KeysHeld) s_KeysUp.Add(k);
 			s_KeysHeld.Clear(); s_KeysDown.Clear();
@@ -79,31 +74,20 @@ namespace UnityEngine
 		internal static void EndFrame() { }
 		internal static void Reset()
 		{
-			s_Pointer = s_LastPointer = s_Delta = Vector2.zero; s_Pressed = s_WasPressed = s_Down = s_Up = false; s_TouchCount = 0;
+			s_Pointer = Vector2.zero; s_Pressed = s_WasPressed = s_Down = s_Up = false; s_TouchCount = 0;
 			s_Queued.Clear(); s_KeysDown.Clear(); s_KeysHeld.Clear(); s_KeysUp.Clear();
 		}
 
 		public static Vector3 mousePosition => new Vector3(s_Pointer.x, s_Pointer.y, 0f);
 		public static bool GetMouseButton(int button) => button == 0 && s_Pressed;
 		public static bool GetMouseButtonDown(int button) => button == 0 && s_Down;
-		public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;
 
 		// Touch 0 follows the pointer while pressed; SetTouchCount adds more fingers at the same place.
 		public static int touchCount => Math.Max(s_TouchCount, s_Pressed || s_Up ? 1 : 0);
-		public static Touch GetTouch(int index)
-		{
-			if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
-			TouchPhase ph = s_Down ? TouchPhase.Began : s_Up ? TouchPhase.Ended : s_Delta.sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
-			return new Touch { fingerId = index, position = s_Pointer, deltaPosition = s_Delta, phase = ph };
-		}
-		public static Touch[] touches { get { Touch[] a = new Touch[touchCount]; for (int i = 0; i < a.Length; i++) a[i] = GetTouch(i); return a; } }
 
-		public static bool GetKey(KeyCode key) => key == KeyCode.Mouse0 ? s_Pressed : s_KeysHeld.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => key == KeyCode.Mouse0 ? s_Down : s_KeysDown.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => key == KeyCode.Mouse0 ? s_Up : s_KeysUp.Contains(key);
-		public static bool GetKey(string name) => GetKey(KeyFromName(name));
 		public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
-		public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
 
 		// Virtual buttons of Unity's default input settings that the code names.
 		public static bool GetButtonUp(string name) => ButtonKeys(name, GetKeyUp);
@@ -112,10 +96,6 @@ namespace UnityEngine
 			switch (name)
 			{
 				case "Fire1": return f(KeyCode.Mouse0) || f(KeyCode.LeftControl);
-				case "Fire2": return f(KeyCode.Mouse1) || f(KeyCode.LeftAlt);
-				case "Jump": return f(KeyCode.Space);
-				case "Submit": return f(KeyCode.Return) || f(KeyCode.KeypadEnter);
-				case "Cancel": return f(KeyCode.Escape);
 				default: Debug.LogError("Input Button " + name + " is not setup."); return false;
 			}
 		}
@@ -164,14 +144,10 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		internal static readonly List<string> s_OpenedUrls = new List<string>();
 		public static bool isPlaying => true;
-		public static bool isEditor => false;
 		public static string version => "1.0";
-		public static string identifier => "com.company.game";
-		public static string persistentDataPath => Directory.GetCurrentDirectory();
 
-		public static void OpenURL(string url) { s_OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 
 		[Obsolete("Use SceneManager.LoadScene")] public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
@@ -182,7 +158,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object message) => EngineHost.Log(Str(message));
 		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => EngineHost.Log("Warning: " + Str(message));
@@ -191,15 +166,6 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => LogError(exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace);
 		public static void LogException(Exception exception, Object context) => LogException(exception);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 		static string Str(object o) => o == null ? "Null" : o is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : o.ToString();
 	}
 
@@ -251,16 +217,11 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) => Values[key] = value;
 		public static void SetFloat(string key, float value) => Values[key] = value;
-		public static void SetString(string key, string value) => Values[key] = value ?? "";
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key) => GetFloat(key, 0f);
 		public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString(string key) => GetString(key, "");
-		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteKey(string key) => Values.Remove(key);
-		public static void DeleteAll() => Values.Clear();
 		public static void Save()
 		{
 			string path = EngineHost.PrefsPath;

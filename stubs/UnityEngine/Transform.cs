@@ -61,7 +61,6 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
 		public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint3x4(p);
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		// ---- moves ----
 		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
@@ -123,16 +122,13 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
-		public int GetSiblingIndex() => m_Parent == null ? Runtime.RootIndex(this) : m_Parent.m_Children.IndexOf(this);
 		public void SetSiblingIndex(int index)
 		{
 			if (m_Parent == null) return;
 			List<Transform> l = m_Parent.m_Children;
 			l.Remove(this); l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
 		}
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 
 		// Direct child by name, or a path "a/b" (inactive children included).
 		public Transform Find(string name)

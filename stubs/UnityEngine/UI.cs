@@ -8,11 +8,8 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
 	public sealed class Canvas : Behaviour
 	{
-		public RenderMode renderMode { get; set; }
 		public int sortingOrder { get; set; }
 	}
 
@@ -55,14 +52,11 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite { get; set; }
-		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
-		float fill = 1f;
 	}
 
 	public class RawImage : MaskableGraphic
@@ -114,14 +108,9 @@ namespace UnityEngine.UI
 		public RectOffset padding { get; set; } = new RectOffset();
 	}
 
-	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-	{
-		public float spacing { get; set; }
-	}
+	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
 
 	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-	public class CanvasScaler : UIBehaviour { }
 
 	// Hits the active, enabled raycast-target graphics under its object (its canvas) that hold the point;
 	// topmost (last drawn, i.e. last in hierarchy order) first.
