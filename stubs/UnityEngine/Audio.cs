@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] float start, pausedAt, stopped; // start: clock value at time 0 of the clip
-		[NonSerialized] readonly List<float> shots = new List<float>(); // end times of one-shots
 		static float Now { get { return Time.realtimeSinceStartup; } }
 
 		float Elapsed { get { return ((paused ? pausedAt : Now) - start) * Mathf.Abs(pitch); } }
@@ -49,8 +48,6 @@ namespace UnityEngine
 			get
 			{
 				if (!isActiveAndEnabled) return false;
-				shots.RemoveAll(e => e <= Now);
-				if (shots.Count > 0) return true;
 				return playing && !paused && clip != null && (loop || Elapsed < clip.length);
 			}
 		}
@@ -61,7 +58,7 @@ namespace UnityEngine
 			if (!isActiveAndEnabled) return;
 			playing = true; paused = false; start = Now + delay - stopped / Mathf.Max(Mathf.Abs(pitch), 1e-6f); stopped = 0f; // starts at a time set before
 		}
-		public void Stop() { playing = paused = false; stopped = 0f; shots.Clear(); }
+		public void Stop() { playing = paused = false; stopped = 0f; }
 		public void Pause() { if (playing && !paused) { paused = true; pausedAt = Now; } }
 
 		void OnEnable() { if (playOnAwake && clip != null) Play(); }

@@ -32,14 +32,5 @@ namespace UnityEngine.EventSystems
 		public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
 	}
 
-	public class EventSystem : UIBehaviour
-	{
-		// Every active raycaster in the scene, in turn.
-		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
-		{
-			raycastResults.Clear();
-			foreach (BaseRaycaster r in Object.FindObjectsOfType<BaseRaycaster>())
-				if (r.isActiveAndEnabled) r.Raycast(eventData, raycastResults);
-		}
-	}
+	public class EventSystem : UIBehaviour { }
 }

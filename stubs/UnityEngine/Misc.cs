@@ -15,7 +15,6 @@ namespace UnityEngine
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
 	}
 	public enum Space { World = 0, Self = 1 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public static class SleepTimeout
 	{

@@ -122,12 +122,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			List<Transform> l = m_Parent.m_Children;
-			l.Remove(this); l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
-		}
 		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }
 
 		// Direct child by name, or a path "a/b" (inactive children included).
