@@ -39,9 +39,7 @@ public class PlayCutscene : MonoBehaviour {
         // repeats each frame.
         if (playCount <= 0) 
         {	
-            // Time.time counts from game start, not level load, so in a later level the delay may
-            // already have passed.
-            if (Time.time >= delay) {
+            if (Time.timeSinceLevelLoad >= delay) {
                 cutscene = Cutscene.Find (cutsceneName);
                 Play();
             }

@@ -24,10 +24,13 @@ public class CutsceneTests
 	public void NewPlayersPlayShowsTheIntroCutsceneToItsEndThenTheGame()
 	{
 		TestGame.Start();
-		TestGame.Do("click Play");
+		Program.Command("click", "Play");
+		Program.Run(0.3f);
 		Assert.Equal("SceneCutsceneScaffold", TestGame.Scene);
 		Assert.Equal(0, LevelsManagerPrefab.Instance.lvToLoad);
 		Assert.Contains("Load default level", TestGame.Log);
+		Assert.False(Cutscene.Find("Cutscene01").playing); // its start delay, 0.5 s
+		Program.Run(0.4f);
 		Assert.True(Loop().isPlaying);
 		Assert.Contains(Fade(1f), EngineHost.GuiLabels);
 		Program.Run(0.5f);
@@ -62,6 +65,7 @@ public class CutsceneTests
 	{
 		TestGame.Start();
 		TestGame.Do("click Play");
+		Program.Run(0.5f);
 		AudioSource loop = Loop();
 		List<string> loads = Loads(() => TestGame.Do(command));
 		Assert.False(loop.isPlaying);
@@ -170,7 +174,7 @@ public class CutsceneTests
 		TestGame.Start();
 		LevelsManagerPrefab.Instance.lvToLoad = 10;
 		SceneManager.LoadScene("SceneCutsceneTrain");
-		Program.Run(0.1f);
+		Program.Run(0.6f);
 		Cutscene.Find("Cutscene01").Stop();
 		CutsceneCharacter hero = Object.FindObjectOfType<CutsceneCharacter>();
 		hero.transform.position = new Vector3(-10, 1.25f, -5);
