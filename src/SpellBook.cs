@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// In-game bonus bookkeeping: firing a Giga, Glass or Ice bubble uses one from the stock, and the
-/// camera goes back to the normal bubble once that stock is empty.
+/// camera goes back to the normal bubble once that stock is empty; one fired with none left opens the shop.
 /// </summary>
 public class SpellBook : MonoBehaviour
 {
@@ -30,7 +30,8 @@ public class SpellBook : MonoBehaviour
 			return;
 		int bonus = type - 1;
 		PlayerPreferenceArrayInt stock = BBPlayerPref.Instance.bonusCpt;
-		if (stock[bonus] > 0)
+		bool none = stock[bonus] <= 0;
+		if (!none)
 		{
 			stock[bonus] -= 1;
 			BBPlayerPref.Instance.Nb_useBonus.val += 1;
@@ -41,6 +42,12 @@ public class SpellBook : MonoBehaviour
 		{
 			missedSpell = ((ShopManager.EBonusType)bonus).ToString();
 			Camera.main.GetComponent<MainGameCamera>().setTypeOfBB(MainGameCamera.TypeOfBBFire.BBFire);
+		}
+		// Fired with none left: the shop opens over the paused game, and the back returns to it.
+		if (none && GameManager.Instance != null)
+		{
+			GameManager.Instance.shopFromIG = true;
+			GameManager.Instance.showShop();
 		}
 	}
 }

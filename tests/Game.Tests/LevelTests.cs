@@ -164,6 +164,26 @@ public class LevelTests
 		Assert.Equal((0, 0, 1, 0), (GameManager.Instance.MonstersLeft, Pref.bonusCpt[bonus], GameManager.Instance.NbBonusUsed, Ach.winner.val));
 	}
 
+	// A bonus fired with none left opens the shop over the paused game; one bought there flies on the return.
+	[Fact]
+	public void ABonusWithNoneLeftOpensTheShop()
+	{
+		TestGame.Start();
+		Pref.bonusCpt[0] = 1;
+		Pref.LevelTutoLocker[1] = true;
+		Level(0);
+		foreach (string c in new[] { "click SpellBB", "click ShotGiga", "tap 100 650", "click SpellBB", "click ShotGiga", "tap 100 650" })
+			TestGame.Do(c);
+		Assert.Equal(("Shop", 0f, "BBGiga", 0, 1), (TestGame.Page, Time.timeScale, SpellBook.Instance.missedSpell, Pref.bonusCpt[0], GameManager.Instance.NbBonusUsed));
+		Assert.Equal("InGame/Level0001/NoMoreBBGiga/", ShopManager.Instance.from);
+		foreach (string c in new[] { "click BBGiga", "click BBGiga", "click ConfirmBuy", "key escape" })
+			TestGame.Do(c);
+		Assert.Equal(("GameUI", false, 1), (TestGame.Page, GameManager.Instance.shopFromIG, Pref.bonusCpt[0]));
+		foreach (string c in new[] { "click SpellBB", "click ShotGiga", "tap 100 650" })
+			TestGame.Do(c);
+		Assert.Equal(("GameUI", 0, 2), (TestGame.Page, Pref.bonusCpt[0], GameManager.Instance.NbBonusUsed));
+	}
+
 	// lvToLoad is already the next level's.
 	[Theory]
 	[InlineData(19, false, To.game)]
