@@ -265,8 +265,11 @@ public static partial class Scenes
 
 		if (tuto)
 		{
-			// The tutorial's own layout, its bonus and the mark that sends it to the tutorial panel.
-			Go("TutoManager", null, true, typeof(TutoCaller)).Add<TutoManager>().BonusToTest = ShopManager.EBonusType.Meteores;
+			// The tutorial's own layout, its bonus and the mark that sends it to the tutorial panel. Tutorial k (its
+			// level's nbTuto) teaches bonus k - 1, the one that its win opens in the shop.
+			LevelsManagerPrefab lm = LevelsManagerPrefab.Instance;
+			int k = lm.lvToLoad >= 0 ? lm.LevelList[lm.lvToLoad].nbTuto : 0;
+			Go("TutoManager", null, true, typeof(TutoCaller)).Add<TutoManager>().BonusToTest = (ShopManager.EBonusType)Math.Max(0, k - 1);
 			Transform lay = Go("Layout").transform;
 			World("WorldGarden", lay);
 			Monster("MonsterCube", lay, new Vector3(0, 0.5f, 0)).GetComponent<BBMonster>().isTutoTarget = true;

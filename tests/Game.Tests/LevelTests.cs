@@ -86,27 +86,32 @@ public class LevelTests
 		Assert.Equal("WinPanel", TestGame.Page);
 	}
 
-	[Fact]
-	public void ATutorialFromTheMapThenItsLevel()
+	// Each tutorial grants the bonus that it teaches: tutorial k (its level's nbTuto) bonus k - 1.
+	[Theory]
+	[InlineData(4, 1, 3)]
+	[InlineData(9, 2, 4)]
+	public void ATutorialFromTheMapThenItsLevel(int level, int shown, int bonus)
 	{
 		TestGame.Start();
-		Pref.starPerLevel[0] = Pref.starPerLevel[3] = 1;
+		Pref.starPerLevel[0] = Pref.starPerLevel[level - 1] = 1;
 		TestGame.Do("click Play");
 		Program.Run(1f);
-		Tap(Object.FindObjectsOfType<LevelSelectorCube>().First(c => c.level == 4));
+		Tap(Object.FindObjectsOfType<LevelSelectorCube>().First(c => c.level == level));
 		Program.Run(1.5f);
-		Assert.Equal(("SceneTuto", "TutoPannel", true, "Tutorial: 1"), (TestGame.Scene, TestGame.Page, Levels.isTuto, Text));
+		Assert.Equal(("SceneTuto", "TutoPannel", true, "Tutorial: " + shown), (TestGame.Scene, TestGame.Page, Levels.isTuto, Text));
 		TestGame.Do("key escape");
 		Assert.False(Shown("TutoPannel/Img1"));
 		WinTheTutorial();
 		Assert.Equal(new[] { false, false, false }, Stars);
-		Assert.Equal((300, 0, 4, true, 3), (Pref.Coins.val, Pref.starPerLevel[4], Levels.lvToLoad, Pref.LevelTutoLocker[4], Pref.bonusCpt[3]));
+		int id = Levels.LevelList[level].nbTuto;
+		Assert.Equal((300, 0, level, true, 3), (Pref.Coins.val, Pref.starPerLevel[level], Levels.lvToLoad, Pref.LevelTutoLocker[id], Pref.bonusCpt[bonus]));
+		Assert.Equal(3, Enumerable.Range(0, 8).Sum(i => Pref.bonusCpt[i]));
 		TestGame.Do("click RetryWin");
 		Assert.Equal(("SceneTuto", 1f), (TestGame.Scene, Time.timeScale));
 		WinTheTutorial();
-		Assert.Equal(3, Pref.bonusCpt[3]);
+		Assert.Equal(3, Pref.bonusCpt[bonus]);
 		TestGame.Do("click Next");
-		Assert.Equal(("SceneGame", "Level : 5", false), (TestGame.Scene, Text, Levels.isTuto));
+		Assert.Equal(("SceneGame", "Level : " + (level + 1), false), (TestGame.Scene, Text, Levels.isTuto));
 	}
 
 	[Theory]
