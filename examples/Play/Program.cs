@@ -1,7 +1,8 @@
 // The start: does Unity's part. Registers the scenes in build order, loads scene 0, runs frames and feeds the
 // typed commands (one a line): click NAME, tap X Y, drag X1 Y1 X2 Y2, key escape, pause on|off, wait SECONDS,
-// quit. Prints each scene load, each page shown, the log lines and the IMGUI labels.
+// quit. Prints each scene load, each page shown, the log lines, the IMGUI labels and the texts that change.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,6 +11,7 @@ public static class Program
 {
 	const float Dt = 1f / 30f;
 	static string page, labels = "";
+	static readonly Dictionary<Text, string> texts = new Dictionary<Text, string>();
 
 	static void Main()
 	{
@@ -95,7 +97,7 @@ public static class Program
 			Step();
 	}
 
-	// One frame, then what it changed: the page shown and the IMGUI labels.
+	// One frame, then what it changed: the page shown, the IMGUI labels and each active text.
 	static void Step()
 	{
 		EngineHost.Frame(Dt);
@@ -108,5 +110,13 @@ public static class Program
 		if (l != labels && l.Length > 0)
 			Console.WriteLine("gui: " + l);
 		labels = l;
+		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
+		{
+			texts.TryGetValue(t, out string was);
+			if (!t.isActiveAndEnabled || t.text == (was ?? ""))
+				continue;
+			Console.WriteLine("text: " + t.name + " = " + t.text);
+			texts[t] = t.text;
+		}
 	}
 }

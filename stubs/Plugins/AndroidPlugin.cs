@@ -1,7 +1,9 @@
 // Stand-in of the device's native bridge (the Android plug-in: store, game services, ads,
 // cross-promotion, cloud app state). It records what the game sends it in public lists a test can
-// read, and answers as a plain device would: not Amazon, the store sends no purchase, restore or
-// price, ads load nothing, sign-in succeeds and is reported on a later frame through the
+// read, logs a line for each call that would put something on the phone's screen, and answers as a
+// plain device would: not Amazon, no Facebook app, the store sends no purchase, restore or price;
+// each rewarded video asked for loads (blank) and is reported loaded on a later frame, a shown one
+// ends Finished on a later frame and the next one loads; sign-in succeeds. Answers go through the
 // EventHandler given to Core.Initialize. Calls marked "test's call" are what a test uses to play
 // the device's part; the game never calls them.
 using System;
@@ -72,18 +74,14 @@ public static class AndroidPlugin
 	{
 		public static EventHandler handler;
 		static bool amazon;
-		static bool facebookApp;
 		public static readonly List<(string msg, string subject, string title, string url)> shares = new List<(string, string, string, string)>();
-		public static readonly List<string> browserUrls = new List<string>();
 
 		// Test's call: plays an Amazon device.
 		public static void SetAmazon(bool isAmazon) { amazon = isAmazon; }
-		// Test's call: plays a device with the Facebook app installed.
-		public static void SetFacebookApp(bool installed) { facebookApp = installed; }
 
 		public static void Initialize(EventHandler eventHandler) { handler = eventHandler; }
 		public static bool IsAmazon() { return amazon; }
-		public static bool HasFacebookApp() { return facebookApp; }
+		public static bool HasFacebookApp() { return false; }
 
 		// The screen's density relative to the given context density (160 dpi is Android's 1x).
 		public static float dpi(float context) { return Screen.dpi / context; }
@@ -91,9 +89,10 @@ public static class AndroidPlugin
 		public static void share(string msg, string subject, string title, string url)
 		{
 			shares.Add((msg, subject, title, url));
+			Debug.Log("device: share sheet: " + msg + " " + url);
 		}
 
-		public static void showBrowser(string url) { browserUrls.Add(url); }
+		public static void showBrowser(string url) { Debug.Log("device: browser: " + url); }
 
 		// The country of the machine's locale; "" when the locale names none (as Android's Locale).
 		public static string getCountry()
@@ -106,9 +105,7 @@ public static class AndroidPlugin
 		{
 			handler = null;
 			amazon = false;
-			facebookApp = false;
 			shares.Clear();
-			browserUrls.Clear();
 		}
 	}
 
@@ -116,22 +113,20 @@ public static class AndroidPlugin
 	{
 		public static readonly List<string> products = new List<string>();
 		public static int productDetailsRequests;
-		public static readonly List<(string productId, string developerPayload)> purchases = new List<(string, string)>();
 		public static int purchaseDetailsRequests;
 
 		public static void addProduct(string productId) { products.Add(productId); }
 		// The store answers nothing: no price comes back.
 		public static void loadProductDetails() { productDetailsRequests++; }
 		// The store answers unpaid: no transaction comes back.
-		public static void purchaseItem(string productId, string developerPayload) { purchases.Add((productId, developerPayload)); }
+		public static void purchaseItem(string productId, string developerPayload) { Debug.Log("device: store: buy " + productId); }
 		// Restoring finds nothing bought.
-		public static void loadPurchaseDetails() { purchaseDetailsRequests++; }
+		public static void loadPurchaseDetails() { purchaseDetailsRequests++; Debug.Log("device: store: restore purchases"); }
 
 		internal static void Reset()
 		{
 			products.Clear();
 			productDetailsRequests = 0;
-			purchases.Clear();
 			purchaseDetailsRequests = 0;
 		}
 	}
@@ -170,7 +165,7 @@ public static class AndroidPlugin
 				Achievements.steps[id] = v + steps;
 			}
 
-			public static void show() { shown++; }
+			public static void show() { shown++; Debug.Log("device: achievements"); }
 
 			// Reports the steps recorded so far on a later frame.
 			public static void load()
@@ -186,27 +181,22 @@ public static class AndroidPlugin
 		{
 			public static readonly List<(string id, int score)> scores = new List<(string, int)>();
 			public static readonly List<string> shown = new List<string>();
-			public static int shownAll;
 
 			public static void submitScore(string id, int score) { scores.Add((id, score)); }
-			public static void show(string id) { shown.Add(id); }
-			public static void showAll() { shownAll++; }
+			public static void show(string id) { shown.Add(id); Debug.Log("device: leaderboard " + id); }
+			public static void showAll() { Debug.Log("device: leaderboards"); }
 		}
 
 		public static class Events
 		{
-			public static readonly List<(string id, int amount)> sent = new List<(string, int)>();
-
-			public static void increment(string eventId, int amount) { sent.Add((eventId, amount)); }
+			public static void increment(string eventId, int amount) { }
 		}
 
 		public static class Quests
 		{
 			public enum Select { SELECT_ALL_QUESTS }
 
-			public static readonly List<Select> shown = new List<Select>();
-
-			public static void show(Select select) { shown.Add(select); }
+			public static void show(Select select) { Debug.Log("device: quests"); }
 		}
 
 		public static class AppState
@@ -225,9 +215,6 @@ public static class AndroidPlugin
 			Achievements.shown = 0;
 			Leaderboards.scores.Clear();
 			Leaderboards.shown.Clear();
-			Leaderboards.shownAll = 0;
-			Events.sent.Clear();
-			Quests.shown.Clear();
 			AppState.data.Clear();
 		}
 	}
@@ -239,13 +226,11 @@ public static class AndroidPlugin
 
 		public static bool UseHeader;
 
-		public static readonly List<string> interstitials = new List<string>();
 		public static readonly List<int> interstitialPreloads = new List<int>();
 		public static readonly List<int> interstitialShows = new List<int>();
 
-		public static readonly List<(string appId, string zoneId)> videoSetups = new List<(string, string)>();
+		static bool noVideo;
 		public static readonly List<(AdVideoProvider provider, string id)> videos = new List<(AdVideoProvider, string)>();
-		public static readonly List<int> videoPreloads = new List<int>();
 		public static readonly List<int> videoShows = new List<int>();
 
 		public static readonly List<(string id, AdProvider provider, PluginProps.AdUserType type, PluginProps.AdUserPos position)> banners = new List<(string, AdProvider, PluginProps.AdUserType, PluginProps.AdUserPos)>();
@@ -253,16 +238,36 @@ public static class AndroidPlugin
 		// Banner indexes currently shown.
 		public static readonly HashSet<int> bannersShown = new HashSet<int>();
 
-		public static void addInterstitialAd(string id) { interstitials.Add(id); }
+		public static void addInterstitialAd(string id) { }
 		// Loads nothing: no interstitial becomes ready.
 		public static void preloadInterstitialAd(int slot) { interstitialPreloads.Add(slot); }
-		public static void showInterstitialAd(int slot) { interstitialShows.Add(slot); }
+		public static void showInterstitialAd(int slot) { interstitialShows.Add(slot); Debug.Log("device: interstitial " + slot); }
 
-		public static void setupVideo(string appId, string zoneId) { videoSetups.Add((appId, zoneId)); }
+		// Test's call: the network has no video to load or end from now on.
+		public static void SetNoVideo(bool none) { noVideo = none; }
+
+		public static void setupVideo(string appId, string zoneId) { }
 		public static void addVideo(AdVideoProvider provider, string id) { videos.Add((provider, id)); }
-		// Loads nothing: onVideoLoaded is not sent.
-		public static void preloadVideo(int index) { videoPreloads.Add(index); }
-		public static void showVideo(int index) { videoShows.Add(index); }
+		// A blank video, reported loaded on a later frame.
+		public static void preloadVideo(int index)
+		{
+			Later(() => {
+				if (!noVideo && Core.handler != null)
+					Core.handler.onVideoLoaded(index);
+			});
+		}
+		// Played to its end on a later frame; then the next one loads.
+		public static void showVideo(int index)
+		{
+			videoShows.Add(index);
+			Debug.Log("device: video " + index);
+			Later(() => {
+				if (noVideo || Core.handler == null)
+					return;
+				Core.handler.onVideoEnded(index, ShowResult.Finished);
+				preloadVideo(index);
+			});
+		}
 
 		public static void addAdView(string id, AdProvider provider, PluginProps.AdUserType type, PluginProps.AdUserPos position)
 		{
@@ -275,12 +280,10 @@ public static class AndroidPlugin
 		internal static void Reset()
 		{
 			UseHeader = false;
-			interstitials.Clear();
 			interstitialPreloads.Clear();
 			interstitialShows.Clear();
-			videoSetups.Clear();
+			noVideo = false;
 			videos.Clear();
-			videoPreloads.Clear();
 			videoShows.Clear();
 			banners.Clear();
 			keywords.Clear();
@@ -293,10 +296,12 @@ public static class AndroidPlugin
 	{
 		public static readonly List<string> opened = new List<string>();
 
-		public static void showMoreGames() { opened.Add("moreGames"); }
-		public static void showOtherGames() { opened.Add("otherGames"); }
-		public static void showNews() { opened.Add("news"); }
-		public static void showAsk4Rate() { opened.Add("ask4Rate"); }
+		public static void showMoreGames() { Open("moreGames"); }
+		public static void showOtherGames() { Open("otherGames"); }
+		public static void showNews() { Open("news"); }
+		public static void showAsk4Rate() { Open("ask4Rate"); }
+
+		static void Open(string page) { opened.Add(page); Debug.Log("device: " + page); }
 
 		internal static void Reset() { opened.Clear(); }
 	}

@@ -7,9 +7,10 @@ using Xunit;
 public class LevelMapTests
 {
 	// A player with these stars (from level 1 on) opens the map; its intro is over on return.
-	static LevelSelectorManager Map(bool allUnlocked, params int[] stars)
+	static LevelSelectorManager Map(bool allUnlocked, params int[] stars) => Map(allUnlocked, true, stars);
+	static LevelSelectorManager Map(bool allUnlocked, bool video, params int[] stars)
 	{
-		TestGame.Start();
+		TestGame.Start(video: video);
 		for (int i = 0; i < stars.Length; i++)
 			BBPlayerPref.Instance.starPerLevel[i] = stars[i];
 		BBPlayerPref.Instance.allLevelsUnlock.val = allUnlocked;
@@ -157,10 +158,22 @@ public class LevelMapTests
 		Assert.Equal(scale, cube.transform.localScale);
 	}
 
+	// A video-locked level opens once the device's video has played to its end.
+	[Fact]
+	public void VideoLockedCubeOpensAfterTheVideo()
+	{
+		Map(false, Enumerable.Repeat(1, 21).ToArray());
+		Tap(OnScreen(Cube(21)));
+		Program.Run(1.2f);
+		Assert.Contains("device: video 0", TestGame.Log);
+		Program.Run(1.5f);
+		Assert.Equal(("SceneGame", 21), (TestGame.Scene, LevelsManagerPrefab.Instance.lvToLoad));
+	}
+
 	[Fact]
 	public void VideoLockedCubeWithNoVideoShowsThePopupAndGrowsBack()
 	{
-		Map(false, Enumerable.Repeat(1, 22).ToArray());
+		Map(false, false, Enumerable.Repeat(1, 22).ToArray());
 		LevelSelectorCube cube = Cube(22);
 		Vector3 scale = cube.transform.localScale;
 		Tap(OnScreen(cube));

@@ -12,9 +12,10 @@ public class MenuShopTests
 	static BBPlayerPref Pref => BBPlayerPref.Instance;
 
 	// A level after its intro (by Play, or loaded); tutos: the tutorials done (their bonus unlocked).
-	static GameManager Level(bool play, params int[] tutos)
+	static GameManager Level(bool play, params int[] tutos) => Level(play, true, tutos);
+	static GameManager Level(bool play, bool video, params int[] tutos)
 	{
-		TestGame.Start();
+		TestGame.Start(video: video);
 		foreach (int t in tutos)
 			Pref.LevelTutoLocker[t] = true;
 		if (play) TestGame.Do("click Play");
@@ -103,7 +104,7 @@ public class MenuShopTests
 	[InlineData("GameUI")]
 	public void BackFromTheShop(string from)
 	{
-		GameManager gm = Level(false);
+		GameManager gm = Level(false, false);
 		if (from == "Pause") TestGame.Do("click Pause");
 		if (from == "WinPanel") gm.youWin();
 		if (from == "LosePanel") gm.youLose();
@@ -180,6 +181,7 @@ public class MenuShopTests
 		Assert.Equal("Meteors", s.displayNameBonus.text);
 	}
 
+	// The device's video, played to its end, pays 200 coins; one that the test ends skipped pays nothing.
 	[Theory]
 	[InlineData(ShowResult.Finished, 500)]
 	[InlineData(ShowResult.Skipped, 300)]
@@ -188,12 +190,33 @@ public class MenuShopTests
 		GameManager gm = Level(false);
 		gm.showShop();
 		TestGame.Do("wait 1");
-		AndroidPlugin.Core.handler.onVideoLoaded(0);
+		AndroidPlugin.Adskit.SetNoVideo(result != ShowResult.Finished);
 		TestGame.Do("click FreeCoins");
 		Assert.Equal(new[] { 0 }, AndroidPlugin.Adskit.videoShows);
-		AndroidPlugin.Core.handler.onVideoEnded(0, result);
+		Assert.Contains("device: video 0", TestGame.Log);
+		if (result != ShowResult.Finished)
+			AndroidPlugin.Core.handler.onVideoEnded(0, result);
 		TestGame.Do("wait 1");
 		Assert.Equal((coins, coins.ToString(), false), (Pref.Coins.val, Text("Coins"), gm.isWaitingForEvent));
+	}
+
+	// The pause page's banner shows with it and hides as it goes, until ads are bought.
+	[Fact]
+	public void BannerFollowsItsPanelUntilAdsAreBought()
+	{
+		Level(false);
+		Pref.pref_buyInApp.val = false;
+		TestGame.Do("click Pause");
+		Assert.Equal(new[] { 0 }, AndroidPlugin.Adskit.bannersShown);
+		TestGame.Do("click Resume");
+		Assert.Empty(AndroidPlugin.Adskit.bannersShown);
+		TestGame.Do("click Pause");
+		Pref.pref_buyInApp.val = true;
+		Assert.Empty(AndroidPlugin.Adskit.bannersShown);
+		TestGame.Do("click Resume");
+		TestGame.Do("click Pause");
+		Assert.Empty(AndroidPlugin.Adskit.bannersShown);
+		Assert.False(GameObject.Find("Pause/Banner").GetComponent<Image>().enabled);
 	}
 
 	[Theory]

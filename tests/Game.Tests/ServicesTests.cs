@@ -33,11 +33,8 @@ public class ServicesTests
 		Assert.Equal(new[] { "gs_ach_share" }, Dev.GameServices.Achievements.unlocked);
 
 		Play("click SettingsBack", "wait 1", "click Play", "wait 12", "click Skip", "wait 2", "click Pause", "wait 1", "click PauseShop", "wait 1");
-		Dev.Core.handler.onVideoLoaded(0);
 		Play("click FreeCoins");
-		Assert.Equal(new[] { 0 }, Dev.Adskit.videoShows);
-		Dev.Core.handler.onVideoEnded(0, ShowResult.Finished);
-		Dev.Core.handler.onVideoEnded(0, ShowResult.Finished);
+		Dev.Core.handler.onVideoEnded(0, ShowResult.Finished); // after the device's own end: answered once
 		Play("wait 1");
 		Assert.Equal(500, BBPlayerPref.Instance.Coins.val);
 		byte[] record = Dev.GameServices.AppState.data[0];

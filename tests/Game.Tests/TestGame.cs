@@ -12,14 +12,16 @@ public static class TestGame
 	public static readonly List<string> Log = new List<string>();
 	static bool hooked;
 
-	// A fresh engine and device, no saved preferences, the example's scenes, scene 0 loaded and run for a while.
-	public static void Start(float seconds = 4f)
+	// A fresh engine and device (with or without videos), no saved preferences, the example's scenes, scene 0
+	// loaded and run for a while.
+	public static void Start(float seconds = 4f, bool video = true)
 	{
 		if (!hooked)
 			EngineHost.Logged += Log.Add;
 		hooked = true;
 		EngineHost.Reset();
 		AndroidPlugin.Reset();
+		AndroidPlugin.Adskit.SetNoVideo(!video);
 		Log.Clear();
 		Scenes.RegisterAll();
 		EngineHost.SetScreen(1280, 720);
