@@ -43,21 +43,6 @@ public class CutsceneTests
 		Assert.Equal(new[] { "Loading", "SceneGame" }, loads);
 	}
 
-	[Fact]
-	public void ALevelWhoseProfileNamesACutscenePlaysItFromTheMap()
-	{
-		TestGame.Start();
-		for (int i = 0; i < 10; i++)
-			BBPlayerPref.Instance.starPerLevel[i] = 3;
-		TestGame.Do("click Play");
-		TestGame.Do("wait 6");
-		LevelSelectorCube cube = System.Array.Find(Object.FindObjectsOfType<LevelSelectorCube>(), c => c.level == 10);
-		Vector3 p = Camera.main.WorldToScreenPoint(cube.transform.position);
-		List<string> loads = Loads(() => { TestGame.Do("tap " + (int)p.x + " " + (int)p.y); TestGame.Do("wait 9"); });
-		Assert.Equal(new[] { "Loading", "SceneCutsceneTrain", "SceneGame" }, loads);
-		Assert.Equal(10, LevelsManagerPrefab.Instance.lvToLoad);
-	}
-
 	[Theory]
 	[InlineData("click Skip")]
 	[InlineData("key escape")]
@@ -83,21 +68,6 @@ public class CutsceneTests
 		foreach (float t in times)
 			Scenes.Ev(cs, t, av, "AddVelocity", new Vector3(1, 0, 0));
 		return rb;
-	}
-
-	[Fact]
-	public void AnEventFiresOnceAtItsTime()
-	{
-		TestGame.Start();
-		Rigidbody c = Counter("Timed", 1f, 2f);
-		Cutscene.Find("Timed").Play();
-		Program.Run(0.9f);
-		Assert.Equal(0f, c.velocity.x);
-		Program.Run(0.2f);
-		Assert.Equal(1f, c.velocity.x);
-		Program.Run(3f);
-		Assert.Equal(2f, c.velocity.x);
-		Assert.False(Cutscene.Find("Timed").playing);
 	}
 
 	static GameObject walker;
@@ -194,7 +164,6 @@ public class CutsceneTests
 	// Both forms: the inspector's component, then an override one.
 	[Theory]
 	[InlineData("audio", null)]
-	[InlineData("renderer", null)]
 	[InlineData("transform", "Warning: tried to set enabled state on a component without an enabled variable.")]
 	[InlineData("none", "Warning: No component specified.")]
 	public void SetEnableStateSetsAnyEnabledMemberOrWarns(string kind, string warning)

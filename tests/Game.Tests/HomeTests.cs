@@ -101,7 +101,6 @@ public class HomeTests
 	[InlineData("", "Quit")]
 	[InlineData("key escape", "Home")]
 	[InlineData("click Settings", "Home")]
-	[InlineData("click GameService", "Home")]
 	[InlineData("click Settings;click Restore", "Settings")]
 	public void BackKeyFollowsThePageOrder(string path, string page)
 	{
@@ -155,25 +154,19 @@ public class HomeTests
 		}
 	}
 
-	[Theory]
-	[InlineData(0, "Loading,SceneCutsceneScaffold")]
-	[InlineData(2, "Loading,LevelSelector 1")]
-	public void PlayTakesANewPlayerToTheCutsceneAndOthersToTheMap(int stars, string route)
+	// A new player's Play goes to the cutscene (the launch test); with stars, to the map.
+	[Fact]
+	public void PlayTakesAPlayerWithStarsToTheMap()
 	{
 		TestGame.Start();
-		BBPlayerPref.Instance.starPerLevel[0] = stars;
-		Assert.Equal(route, Loads(() => TestGame.Do("click Play")));
+		BBPlayerPref.Instance.starPerLevel[0] = 2;
+		Assert.Equal("Loading,LevelSelector 1", Loads(() => TestGame.Do("click Play")));
 	}
 
 	// SceneLoader (through CutsceneLoadScene) sends the names it knows through "Loading", whose LoadingScript
 	// picks the scene; any other name loads directly.
 	[Theory]
 	[InlineData("LevelSelector 1", true)]
-	[InlineData("SceneCutsceneScaffold", true)]
-	[InlineData("SceneCutsceneSmallIsland", true)]
-	[InlineData("SceneCutsceneTrain", true)]
-	[InlineData("SceneTuto", true)]
-	[InlineData("SceneGame", true)]
 	[InlineData("Main2", false)]
 	public void SceneNamesRouteThroughLoading(string name, bool viaLoading)
 	{

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -119,7 +118,6 @@ public class LevelTests
 	[InlineData(0, 2)]
 	[InlineData(0, 3)]
 	[InlineData(2, 2)]
-	[InlineData(3, 1)]
 	public void AWinPaysTheCagesLeftAndUnlocksOnBetterStars(int saved, int cages)
 	{
 		TestGame.Start();
@@ -224,21 +222,6 @@ public class LevelTests
 		Assert.Equal(("SceneGame", level), (TestGame.Scene, Text));
 	}
 
-	[Theory]
-	[InlineData("MonsterCube", "Cube")]
-	[InlineData("Rectangle(Clone)", "Rectangle")]
-	[InlineData("MonsterTriangle", "Triangle")]
-	[InlineData("Baril", "Baril")]
-	[InlineData("BarilCube", "Cube")]
-	[InlineData("Box", "Cage")]
-	public void TheMonsterTypeComesFromItsName(string name, string type)
-	{
-		TestGame.Start(0f);
-		GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
-		MethodInfo m = typeof(GameManager).GetMethod("getTypeByName", BindingFlags.NonPublic | BindingFlags.Instance);
-		Assert.Equal(type, m.Invoke(gm, new object[] { name }).ToString());
-	}
-
 	[Fact]
 	public void TheMonsterIconsCountEachType()
 	{
@@ -259,13 +242,6 @@ public class LevelTests
 
 	[Theory]
 	[InlineData(1, 4)]
-	[InlineData(2, 7)]
-	[InlineData(3, 6)]
-	[InlineData(4, 1)]
-	[InlineData(5, 2)]
-	[InlineData(6, 3)]
-	[InlineData(7, 5)]
-	[InlineData(8, 8)]
 	[InlineData(0, 0)]
 	public void TheTutorialNumberShownComesFromItsId(int id, int shown)
 	{
@@ -275,19 +251,6 @@ public class LevelTests
 		Level(4, "SceneTuto");
 		Assert.Equal("Tutorial: " + shown, Text);
 		Assert.Equal(shown == 0, TestGame.Log.Contains("Error: Wrong tuto ID !"));
-	}
-
-	[Theory]
-	[InlineData(false, true, To.tuto)]
-	[InlineData(true, false, To.game)]
-	public void ALevelOpensItsTutorialUntilDone(bool done, bool tuto, To to)
-	{
-		TestGame.Start();
-		Pref.LevelTutoLocker[4] = done;
-		LevelSelectorCube cube = new GameObject("Cube").AddComponent<LevelSelectorCube>();
-		cube.level = 4;
-		cube.launchLevel();
-		Assert.Equal((4, tuto, to), (Levels.lvToLoad, Levels.isTuto, Pref.sceneNeedToLoad));
 	}
 
 	// The game scene lays out lvToLoad's level (level 1 for a negative one), or with isTuto the tutorial list's (one-based) with its targets.

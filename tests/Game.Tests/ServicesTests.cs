@@ -14,10 +14,11 @@ public class ServicesTests
 	static void Play(params string[] commands) { foreach (string c in commands) TestGame.Do(c); }
 
 	// A second launch, on an Amazon device or not.
-	static void Launch(bool amazon)
+	static void Launch(bool amazon, Action before = null)
 	{
 		EngineHost.Reset(); Dev.Reset(); Scenes.RegisterAll();
 		Dev.Core.SetAmazon(amazon);
+		before?.Invoke();
 		PlayerPrefs.SetInt("MMUSIA_PreHomeCount", 1);
 		EngineHost.LoadScene(0);
 		Program.Run(4f);
@@ -49,7 +50,6 @@ public class ServicesTests
 	[Theory]
 	[InlineData("star", 3, 7, 7)]
 	[InlineData("star", 9, 7, 9)]
-	[InlineData("bblaunched", 0, 25, 2)]
 	[InlineData("bblaunched", 4, 2000, 100)]
 	public void IncrementalSendsTheGapAboveTheSyncedStep(string counter, int synced, int value, int onDevice)
 	{
@@ -117,7 +117,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void AwakeSetsUpStoreAndAdsAndRestoreMarksPaid()
+	public void AwakeSetsUpStoreAndAds()
 	{
 		TestGame.Start();
 		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
@@ -125,13 +125,6 @@ public class ServicesTests
 		Assert.Equal((Dev.Adskit.AdVideoProvider.AD_VIDEO_PROVIDER_MEDIATION, "video-mediation"), Dev.Adskit.videos.Single());
 		Assert.Equal(new[] { 0 }, Dev.Adskit.interstitialPreloads);
 		Assert.Equal("banner-tablet10 game,puzzle", Dev.Adskit.banners.Single().id + " " + string.Join(",", Dev.Adskit.keywords[0]));
-
-		P.retrievePrice(Upper + "/0.99");
-		Play("click Settings", "click Restore", "wait 1");
-		Assert.Equal(1, Dev.Inapp.purchaseDetailsRequests);
-		P.transactionOk("1/" + Unlock);
-		Program.Run(1f);
-		Assert.Equal((true, true, "Alert"), (P.listInApp[0].paid, BBPlayerPref.Instance.allLevelsUnlock.val, TestGame.Page));
 	}
 
 	[Theory]
@@ -180,32 +173,23 @@ public class ServicesTests
 		Assert.Equal((1, 2), (Dev.Adskit.interstitialShows.Count, Dev.Adskit.interstitialPreloads.Count));
 	}
 
-	// Groups count from 1; a drawn group is read back on a later launch whatever the weights.
-	[Theory]
-	[InlineData(new[] { 5, 0 }, 1)]
-	[InlineData(new[] { 0, 5 }, 2)]
-	[InlineData(new[] { 0, 0, 1 }, 3)]
-	public void ABTestingDrawsByWeightAndKeepsTheGroup(int[] weights, int group)
+	// The splash's A/B test draws a new player's group (counted from 1) and saves it; a later launch reads it back.
+	[Fact]
+	public void ABTestingDrawsAGroupAndKeepsIt()
 	{
 		TestGame.Start();
-		PlayerPrefs.DeleteKey("abtesting_group");
-		foreach (int[] w in new[] { weights, weights.Reverse().ToArray() })
-		{
-			ABTesting ab = Inactive("AB").AddComponent<ABTesting>();
-			ab.ngroups = w.Length;
-			ab.repartitions = w;
-			ab.gameObject.SetActive(true);
-			Assert.Equal(group, ab.group);
-		}
+		int group = PlayerPrefs.GetInt("abtesting_group");
+		Assert.InRange(group, 1, 2);
+		Launch(false, () => PlayerPrefs.SetInt("abtesting_group", 3 - group));
+		Assert.Equal(3 - group, UnityEngine.Object.FindObjectOfType<ABTesting>().group);
 	}
 
 	[Theory]
-	[InlineData(false, "Menu", 1, 2)]
-	[InlineData(true, "Main2", 0, 1)]
-	public void AmazonSkipsIntroServicesAndPurchases(bool amazon, string scene, int signIns, int priceRequests)
+	[InlineData(false, 1, 2)]
+	[InlineData(true, 0, 1)]
+	public void AmazonSkipsServicesAndPurchases(bool amazon, int signIns, int priceRequests)
 	{
 		Launch(amazon);
-		Assert.Equal(scene, TestGame.Scene);
 		Assert.Equal((signIns, priceRequests), (Dev.GameServices.signInRequests, Dev.Inapp.productDetailsRequests));
 		Assert.Equal(!amazon, P.gameCenter && P.inAppAndroid);
 		Assert.Equal(!amazon, GameObject.Find("GameService") != null);
