@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine.UI, UnityEngine.Canvas/RectOffset): UI widgets that hold their state
-// (nothing is drawn), a ScrollRect that drags its content and a GraphicRaycaster. Screen rectangle of a graphic, kept simple: its RectTransform's world
-// position is taken as its screen centre and sizeDelta x lossyScale as its size (canvases in screen pixels).
+// (nothing is drawn), a ScrollRect that drags its content and a GraphicRaycaster. Screen rectangle of a graphic,
+// kept simple: its RectTransform's world position is taken as its screen centre and sizeDelta x lossyScale as its
+// size (canvases in screen pixels).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
