@@ -4,10 +4,14 @@
 // plain device would: not Amazon, no Facebook app, the store sends no purchase, restore or price;
 // each rewarded video asked for loads (blank) and is reported loaded on a later frame, a shown one
 // ends Finished on a later frame and the next one loads; sign-in succeeds. Answers go through the
-// EventHandler given to Core.Initialize. Calls marked "test's call" are what a test uses to play
-// the device's part; the game never calls them.
+// EventHandler given to Core.Initialize, or by message to the plug-in's object, as Unity's
+// UnitySendMessage: after Initialize, the cross-promotion's app of the day (a placeholder app);
+// after a sign-in, the saved game of key 0. The account's saved games are kept in AppState.path
+// in the working folder. Calls marked "test's call" are what a test uses to play the device's
+// part; the game never calls them.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
 
@@ -59,6 +63,14 @@ public static class AndroidPlugin
 		queue.Add((Time.frameCount, call));
 	}
 
+	// UnitySendMessage: the phone's plug-in calls a method of the plug-in's object by name.
+	static void SendMessage(string method, string arg)
+	{
+		GameObject go = GameObject.Find("Plugin");
+		if (go != null)
+			go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+	}
+
 	// Clears everything recorded and every pending answer.
 	public static void Reset()
 	{
@@ -79,7 +91,11 @@ public static class AndroidPlugin
 		// Test's call: plays an Amazon device.
 		public static void SetAmazon(bool isAmazon) { amazon = isAmazon; }
 
-		public static void Initialize(EventHandler eventHandler) { handler = eventHandler; }
+		public static void Initialize(EventHandler eventHandler)
+		{
+			handler = eventHandler;
+			Later(() => SendMessage("Mmusia_AppOfTheDayReady", "com.company.appoftheday"));
+		}
 		public static bool IsAmazon() { return amazon; }
 		public static bool HasFacebookApp() { return false; }
 
@@ -145,6 +161,11 @@ public static class AndroidPlugin
 				signedIn = true;
 				if (Core.handler != null)
 					Core.handler.onSignInSucceeded();
+				Later(() => {
+					byte[] record;
+					if (AppState.data.TryGetValue(0, out record) && record.Length > 0)
+						SendMessage("DataCloud", Convert.ToBase64String(record));
+				});
 			});
 		}
 
@@ -199,11 +220,48 @@ public static class AndroidPlugin
 			public static void show(Select select) { Debug.Log("device: quests"); }
 		}
 
+		// The account's saved games: one "key Base64" line each in path, read at first use.
 		public static class AppState
 		{
-			public static readonly Dictionary<int, byte[]> data = new Dictionary<int, byte[]>();
+			public static string path = "CloudSave.txt";
+			static readonly Dictionary<int, byte[]> records = new Dictionary<int, byte[]>();
+			static string loadedFrom;
 
-			public static void updateImmediate(int key, byte[] data) { AppState.data[key] = data; }
+			public static Dictionary<int, byte[]> data
+			{
+				get
+				{
+					if (loadedFrom != path)
+					{
+						loadedFrom = path;
+						records.Clear();
+						if (File.Exists(path))
+							foreach (string line in File.ReadAllLines(path))
+							{
+								string[] p = line.Split('\t');
+								records[int.Parse(p[0])] = Convert.FromBase64String(p[1]);
+							}
+					}
+					return records;
+				}
+			}
+
+			public static void updateImmediate(int key, byte[] data)
+			{
+				AppState.data[key] = data;
+				var lines = new List<string>();
+				foreach (var r in records)
+					lines.Add(r.Key + "\t" + Convert.ToBase64String(r.Value));
+				File.WriteAllLines(path, lines);
+			}
+
+			// An empty cloud, as if read from the default file.
+			internal static void Reset()
+			{
+				path = "CloudSave.txt";
+				records.Clear();
+				loadedFrom = path;
+			}
 		}
 
 		internal static void Reset()
@@ -215,7 +273,7 @@ public static class AndroidPlugin
 			Achievements.shown = 0;
 			Leaderboards.scores.Clear();
 			Leaderboards.shown.Clear();
-			AppState.data.Clear();
+			AppState.Reset();
 		}
 	}
 

@@ -126,6 +126,8 @@ namespace UnityEngine
 				if (!(c is MonoBehaviour mb) || mb.m_Destroyed || enabledOnly && !mb.m_Enabled) continue;
 				MethodInfo m = FindMethod(mb.GetType(), method, 1);
 				if (m == null) continue;
+				// Of overloads, the one that takes the argument's type.
+				if (arg != null) m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { arg.GetType() }, null) ?? m;
 				got = true;
 				Call(mb, m, arg);
 			}

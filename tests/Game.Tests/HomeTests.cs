@@ -195,8 +195,7 @@ public class HomeTests
 		TestGame.Start();
 		HomeManager h = HomeManager.Instance;
 		Assert.Equal(TextManager.translate["res_google_disconnect"], h.GameServicesConnect.text);
-		PluginScript.Instance.Mmusia_AppOfTheDayReady("com.other.app");
-		Assert.Equal("com.other.app", GameObject.Find("AppTexture").GetComponent<RawImage>().texture.name);
+		Assert.Equal("com.company.appoftheday", GameObject.Find("AppTexture").GetComponent<RawImage>().texture.name);
 		Click("AppOfDay");
 		Click("AppTexture");
 		Click("OtherGames");
@@ -213,7 +212,7 @@ public class HomeTests
 		Click("Settings");
 		foreach (string b in new[] { "Newsletter", "Facebook", "Share", "Privacy", "ResetCloud" })
 			Click(b);
-		Assert.Equal(new[] { "market://details?id=com.other.app", "market://details?id=com.other.app",
+		Assert.Equal(new[] { "market://details?id=com.company.appoftheday", "market://details?id=com.company.appoftheday",
 			"http://m.studio.example/redir.aspx?quid=nl&os=Android&source=game", "http://www.facebook.com/000000000000000",
 			"http://www.studio.example/privacypolicy/" }, Urls);
 		Assert.Equal(new[] { "otherGames" }, AndroidPlugin.Mmusia.opened);

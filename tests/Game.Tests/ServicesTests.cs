@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -30,6 +31,8 @@ public class ServicesTests
 	public void ShareUnlocksAndVideoCoinsGoToTheCloudAndBack()
 	{
 		TestGame.Start();
+		string cloud = Path.GetTempFileName();
+		Dev.GameServices.AppState.path = cloud;
 		Play("click Settings", "click Share", "wait 8");
 		Assert.Equal(new[] { "gs_ach_share" }, Dev.GameServices.Achievements.unlocked);
 
@@ -38,12 +41,12 @@ public class ServicesTests
 		Dev.Core.handler.onVideoEnded(0, ShowResult.Finished); // after the device's own end: answered once
 		Play("wait 1");
 		Assert.Equal(500, BBPlayerPref.Instance.Coins.val);
-		byte[] record = Dev.GameServices.AppState.data[0];
-		Assert.Equal(52, record.Length);
+		Assert.Equal(52, Dev.GameServices.AppState.data[0].Length);
 
-		TestGame.Start();
-		P.DataCloud(Convert.ToBase64String(record));
+		// A new phone, the same account: the device reads its file and sends the saved game after sign-in.
+		Launch(false, () => Dev.GameServices.AppState.path = cloud);
 		Assert.Equal((500, 500), (BBPlayerPref.Instance.Coins.val, BBPlayerPref.Instance.MaxCoins.val));
+		File.Delete(cloud);
 	}
 
 	// The example's lists: star (max 50, step 1), bblaunched (max 100, step 10), both incremental.
