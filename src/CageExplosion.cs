@@ -43,9 +43,8 @@ public class CageExplosion : MonoBehaviour
 	    {
             Instantiate(Sparkles, transform.position, transform.rotation);
 
-            // An all-zero quaternion is not a valid rotation; spawn position comes from the cage
-            // child.
-            GameObject mgo = (GameObject)Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, new Quaternion(0,0,0,0));
+            // Spawned unrotated; the position comes from the cage child.
+            GameObject mgo = (GameObject)Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, Quaternion.identity);
             // The tag lets other code tell this spawned bubble from other objects.
             mgo.tag = "BubbleBlastInCage";
 

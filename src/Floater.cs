@@ -15,8 +15,8 @@ public class Floater : MonoBehaviour
     {
         Vector3 actionPoint = transform.position + transform.TransformDirection(buoyancyCentreOffset);
         // Equals 1 at the water level and 0 at floatHeight above it, e.g. 0.5 at half that height;
-        // floatHeight of zero divides by zero.
-        float forceFactor = 1.0f - ((actionPoint.y - waterLevel) / floatHeight);
+        // a floatHeight of zero gives no lift.
+        float forceFactor = floatHeight != 0f ? 1.0f - ((actionPoint.y - waterLevel) / floatHeight) : 0f;
         {
             if (forceFactor > 0.0f)
             {

@@ -533,7 +533,7 @@ public class GameManager : MonoBehaviour {
             }
             else
             {
-                sceneLoader.letsLoadScene("SceneGame");
+                nextLevel();
                 startClick.isClick();
             }
         }
@@ -1196,7 +1196,7 @@ public class GameManager : MonoBehaviour {
         {
             Time.timeScale = 1;
         }
-        PluginScript.Instance.track("InGame/Tutorial" + LevelsManagerPrefab.Instance.LevelList[LevelsManagerPrefab.Instance.lvToLoad].nbTuto.ToString("D2") + page_name + "/Retry");
+        PluginScript.Instance.track("InGame/Tutorial" + getNumTuto().ToString("D2") + page_name + "/Retry");
         SceneManager.LoadScene("Loading");
     }
 

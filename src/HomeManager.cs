@@ -122,7 +122,8 @@ public class HomeManager : MonoBehaviour {
 		{
 			if (PluginScript.Instance.isSignedIn())
 				PopupGameService_connect();
-			else
+			// A new player's sign-in has just started: a logout would cancel it.
+			else if (BBPlayerPref.Instance.starPerLevel[0] > 0)
 				GameService_disconnect();
 		}
 
@@ -598,7 +599,8 @@ public class HomeManager : MonoBehaviour {
 
 	public void switchGameServiceState()
 	{
-		if (checkPanelAnimating())
+		// On Amazon both actions return at once, so no click-sound lock is set.
+		if (checkPanelAnimating() || CheckAmazon.isAmazon())
 			return;
 
 		// The branch is chosen from the sign-in state at click time, and the action runs once the

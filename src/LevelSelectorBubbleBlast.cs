@@ -18,12 +18,13 @@ public class LevelSelectorBubbleBlast : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter(Collider collision)
 	{
-        if (collision.name.Contains("LevelSelectorCube") && collision.GetComponent<LevelSelectorCube>() && collision.GetComponent<LevelSelectorCube>().isLock)
+        if (alreadyTouch || collision.name.Contains("LevelSelectorCube") && collision.GetComponent<LevelSelectorCube>() && collision.GetComponent<LevelSelectorCube>().isLock)
         {
             return;
         }
+        alreadyTouch = true;
 
-        GameObject explosion1 = (GameObject)Instantiate(explosion, transform.position, new Quaternion(90, 0, 0, 0));
+        GameObject explosion1 = (GameObject)Instantiate(explosion, transform.position, Quaternion.Euler(90, 0, 0));
 		explosion1.transform.position = transform.position;
 		explosion1.transform.SetParent(content);
 		// The short delay lets the explosion spawn before the bubble is removed.

@@ -121,7 +121,7 @@ public class LevelSelectorCube : MonoBehaviour
 			return;
 		}
 
-		if (level > LevelsManagerPrefab.Instance.LevelList.Count || level < 0) {
+		if (level >= LevelsManagerPrefab.Instance.LevelList.Count || level < 0) {
 			Debug.LogError ("NOT ENOUGH LEVELS !!!");
 			return;
 		}

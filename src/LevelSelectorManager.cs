@@ -254,7 +254,7 @@ public class LevelSelectorManager : MonoBehaviour{
 			}
 
 			leftTarget.transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (0, world2.y, Vector3.Distance(Camera.main.transform.position, reperes [0].transform.position)));
-			float decal = Vector3.Distance (new Vector3 (leftTarget.transform.position.x, 0, 0), new Vector3 (reperes [0].transform.position.x, 0, 0));
+			float decal = reperes [0].transform.position.x - leftTarget.transform.position.x;
 			// The x snap happens only within 40 units, so a far-off frame doesn't jump.
 			if ((Mathf.Abs (decal)) < 40) {
 				content.position += new Vector3 (-decal + 2, 0, 0);
@@ -268,8 +268,8 @@ public class LevelSelectorManager : MonoBehaviour{
 					botTarget.transform.SetParent (map [tmpCursor].transform);
 				}
 
-				float decalY = Vector3.Distance (new Vector3 (0, botTarget.transform.localPosition.y, 0), new Vector3 (0, reperes [2].transform.localPosition.y, 0));
-				float decalZ = Vector3.Distance (new Vector3 (0, 0, botTarget.transform.localPosition.z), new Vector3 (0, 0, reperes [2].transform.localPosition.z));
+				float decalY = reperes [2].transform.localPosition.y - botTarget.transform.localPosition.y;
+				float decalZ = reperes [2].transform.localPosition.z - botTarget.transform.localPosition.z;
 
 				if (Mathf.Abs (decalY) < 20) {
 					content.localPosition += new Vector3 (0, -decalY, 0);

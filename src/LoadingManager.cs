@@ -51,6 +51,10 @@ public class LoadingManager : MonoBehaviour
         // load blocks.
         yield return new WaitForSeconds(.01f);
         
+        // Once the destination is handed to LoadingScript (the reloaded "Loading" below), it routes.
+        if (BBPlayerPref.Instance.sceneNeedToLoad != BBPlayerPref.enumSceneToLoad.None)
+            yield break;
+
         switch (GlobalManager.Instance.sceneToLoad)
         {
             case enumSceneToLoad.None:

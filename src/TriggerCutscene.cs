@@ -86,9 +86,10 @@ public class TriggerCutscene : MonoBehaviour {
             {
                 OnTrigger(other);
             }
-            // The latch is cleared on every stay call, even without a play. With several colliders
-            // inside, only the first stay call after the press sees it.
-            keyPressed = false;
+            // The latch is cleared by the trigger object's stay call (any collider's without one), so
+            // another collider inside does not use up the press.
+            if (!triggerObject || other.gameObject == triggerObject)
+                keyPressed = false;
         }
     }
 

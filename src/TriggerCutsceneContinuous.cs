@@ -29,7 +29,8 @@ public class TriggerCutsceneContinuous : MonoBehaviour {
     /// </summary>
     public void OnTriggerEnter(Collider other) 
     {
-        Play();
+        if (!triggerObject || other.gameObject == triggerObject)
+            Play();
     }
 
     /// <summary>
@@ -37,7 +38,8 @@ public class TriggerCutsceneContinuous : MonoBehaviour {
     /// </summary>
     public void OnTriggerExit(Collider other) 
     {
-        Rewind();
+        if (!triggerObject || other.gameObject == triggerObject)
+            Rewind();
     }
 
     /// <summary>

@@ -3,12 +3,12 @@
 // read, logs a line for each call that would put something on the phone's screen, and answers as a
 // plain device would: not Amazon, no Facebook app, the store sends no purchase, restore or price;
 // each rewarded video asked for loads (blank) and is reported loaded on a later frame, a shown one
-// ends Finished on a later frame and the next one loads; sign-in succeeds. Answers go through the
-// EventHandler given to Core.Initialize, or by message to the plug-in's object, as Unity's
-// UnitySendMessage: after Initialize, the cross-promotion's app of the day (a placeholder app);
-// after a sign-in, the saved game of key 0. The account's saved games are kept in AppState.path
-// in the working folder. Calls marked "test's call" are what a test uses to play the device's
-// part; the game never calls them.
+// ends Finished on a later frame and the next one loads; sign-in succeeds, unless a sign-out comes
+// before its answer. Answers go through the EventHandler given to Core.Initialize, or by message
+// to the plug-in's object, as Unity's UnitySendMessage: after Initialize, the cross-promotion's app
+// of the day (a placeholder app); after a sign-in, the saved game of key 0. The account's saved
+// games are kept in AppState.path in the working folder. Calls marked "test's call" are what a
+// test uses to play the device's part; the game never calls them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -150,14 +150,19 @@ public static class AndroidPlugin
 	public static class GameServices
 	{
 		static bool signedIn;
+		static int signOuts;
 		public static int signInRequests;
 
 		public static bool isSignedIn() { return signedIn; }
 
+		// A sign-out before the answer cancels the sign-in.
 		public static void signIn()
 		{
 			signInRequests++;
+			int outs = signOuts;
 			Later(() => {
+				if (outs != signOuts)
+					return;
 				signedIn = true;
 				if (Core.handler != null)
 					Core.handler.onSignInSucceeded();
@@ -169,7 +174,7 @@ public static class AndroidPlugin
 			});
 		}
 
-		public static void signOut() { signedIn = false; }
+		public static void signOut() { signedIn = false; signOuts++; }
 
 		public static class Achievements
 		{

@@ -104,14 +104,18 @@ public class CutsceneTests
 		Assert.Equal(plays, c.velocity.x);
 	}
 
+	// Another collider inside the zone does not use up the trigger object's press.
 	[Fact]
 	public void TriggerWithAKeyPlaysOnlyOnAPressInside()
 	{
 		TestGame.Start();
 		Rigidbody c = Counter("Keyed", 0f);
+		c.gameObject.AddComponent<BoxCollider>();
+		c.transform.position = new Vector3(100, 0, 0);
 		TriggerCutscene tc = Zone<TriggerCutscene>();
 		tc.cutsceneName = "Keyed";
 		tc.interactionKey = "e";
+		tc.triggerObject = walker;
 		TestGame.Do("key e");
 		Walk(true);
 		Assert.Equal(0f, c.velocity.x);
@@ -124,7 +128,13 @@ public class CutsceneTests
 	{
 		TestGame.Start();
 		Rigidbody c = Counter("Both", 0f, 1f, 2f, 4f);
-		Zone<TriggerCutsceneContinuous>().cutsceneName = "Both";
+		TriggerCutsceneContinuous z = Zone<TriggerCutsceneContinuous>();
+		z.cutsceneName = "Both";
+		z.triggerObject = c.gameObject; // another object's: the walker does nothing
+		Walk(true);
+		Walk(false);
+		Assert.Equal(0f, c.velocity.x);
+		z.triggerObject = walker;
 		Walk(true);
 		Program.Run(3f);
 		Assert.Equal(3f, c.velocity.x);

@@ -204,14 +204,16 @@ public class LevelTests
 		Assert.Equal(("Loading", to), (TestGame.Scene, Pref.sceneNeedToLoad));
 	}
 
+	// The back key on the win panel goes on as Next does: to the map before a locked level.
 	[Theory]
-	[InlineData("WinPanel", "click RetryWin", "Level : 1")]
-	[InlineData("WinPanel", "key escape", "Level : 2")]
-	[InlineData("LosePanel", "key escape", "Level : 1")]
-	public void ThePanelsRetryOrGoOn(string panel, string command, string level)
+	[InlineData("WinPanel", 0, "click RetryWin", "Level : 1")]
+	[InlineData("WinPanel", 0, "key escape", "Level : 2")]
+	[InlineData("WinPanel", 20, "key escape", "LevelSelector 1")]
+	[InlineData("LosePanel", 0, "key escape", "Level : 1")]
+	public void ThePanelsRetryOrGoOn(string panel, int lv, string command, string level)
 	{
 		TestGame.Start();
-		Level(0);
+		Level(lv);
 		if (panel == "WinPanel")
 			TapAll<BBMonster>();
 		else
@@ -219,7 +221,7 @@ public class LevelTests
 		Program.Run(5f);
 		Assert.Equal(panel, TestGame.Page);
 		TestGame.Do(command);
-		Assert.Equal(("SceneGame", level), (TestGame.Scene, Text));
+		Assert.Equal(level, TestGame.Scene == "SceneGame" ? Text : TestGame.Scene);
 	}
 
 	[Fact]

@@ -196,6 +196,11 @@ public class ServicesTests
 		Assert.Equal((signIns, priceRequests), (Dev.GameServices.signInRequests, Dev.Inapp.productDetailsRequests));
 		Assert.Equal(!amazon, P.gameCenter && P.inAppAndroid);
 		Assert.Equal(!amazon, GameObject.Find("GameService") != null);
+		// The sign-in toggle, with its click sound, leaves the menu usable.
+		HomeManager.Instance.switchGameServiceState();
+		Program.Run(1.5f);
+		TestGame.Do("click Settings");
+		Assert.Equal("Settings", TestGame.Page);
 	}
 
 	[Theory]

@@ -168,16 +168,17 @@ public class UtilityTests
 		Assert.Equal(pushed, near.GetComponent<Rigidbody>().velocity.x > 1f); // away from the impact
 	}
 
-	// Lift below the float height, none above it.
+	// Lift below the float height, none above it, nor with a float height of zero.
 	[Theory]
-	[InlineData(-0.5f, true)]
-	[InlineData(1.5f, false)]
-	public void FloaterLiftsBelowFloatHeight(float y, bool lifted)
+	[InlineData(-0.5f, 1f, true)]
+	[InlineData(1.5f, 1f, false)]
+	[InlineData(-0.5f, 0f, false)]
+	public void FloaterLiftsBelowFloatHeight(float y, float floatHeight, bool lifted)
 	{
 		TestGame.Start();
 		Rigidbody rb = Body("Raft", 0f, typeof(Floater));
 		rb.transform.position = new Vector3(0, y, 0);
-		rb.GetComponent<Floater>().floatHeight = 1f;
+		rb.GetComponent<Floater>().floatHeight = floatHeight;
 		Program.Run(0.1f);
 		Assert.Equal(lifted, rb.velocity.y > 0f);
 	}

@@ -31,8 +31,8 @@ public static class RuntimeServices {
         return (int)o;
     }
 
-    public static long UnboxUInt64(object o) {
-        return (long)o;
+    public static ulong UnboxUInt64(object o) {
+        return (ulong)o;
     }
 
     public static bool EqualityOperator(int a, int b) {
@@ -40,12 +40,11 @@ public static class RuntimeServices {
     }
 
     /// <summary>
-    /// Both parameters are object, so == compares references. Two separately boxed equal values
-    /// compare unequal.
+    /// Compares by value, so two separately boxed equal values compare equal.
     /// </summary>
     public static bool EqualityOperator(object a, object b)
     {
-        return a == b;
+        return object.Equals(a, b);
     }
 }
 
